@@ -1,0 +1,119 @@
+using DG.Tweening;
+using UnityEngine;
+
+/// <summary>
+/// Class that controls the states and behaviour of the mushroom when interacting with an snow ice cube or the fire extinguiser.
+/// </summary>
+public class ForestMushroom : MonoBehaviour, IDisposableEvent
+{
+    public GameObject rawMushroomView;
+    public GameObject cookedMushroomView;
+    public ParticleSystem steamParticles;
+
+    private AudioSource mushroomCookingsource;
+
+    private bool isCooked = false;
+    private bool isCooking = false;
+    /// <summary>
+    /// Counts frames, not seconds, so cooking time depends on frame rate; resets and stops set it
+    /// to 100.
+    /// </summary>
+    private int timeToCook = 50;
+
+    /// <summary>
+    /// Resets the mushroom when it's disposed.
+    /// </summary>
+    void IDisposableEvent.OnDisposeEnd()
+    {
+        ResetView();
+    }
+
+    public void StartCooking()
+    {
+        // Repeated calls while cooking, or after cooking, must not restart the looping sound.
+        if (isCooked || isCooking)
+        {
+            return;
+        }
+
+        isCooking = true;
+        steamParticles.Play();
+        mushroomCookingsource = GameManager.instance.soundKit.PlayClip(SceneSound.instance.mushroomCooking);
+        mushroomCookingsource.loop = true;
+    }
+    public void StopCooking()
+    {
+        isCooking = false;
+        // Leaving the fire resets progress, so cooking must happen in one uninterrupted stay.
+        timeToCook = 100;
+        steamParticles.Stop();
+
+        if(mushroomCookingsource != null)
+        {
+            mushroomCookingsource.Stop();
+            mushroomCookingsource.loop = false;
+        }
+    }
+
+    private void HandleEaseFunction(float time, float duration, float overshootOrAmplitude, float period)
+    {
+    }
+
+    void IDisposableEvent.OnDisposeStart()
+    {
+    }
+
+    /// <summary>
+    /// Resets the mushroom to its default status.
+    /// </summary>
+    private void ResetView()
+    {
+        // The cooked view starts at 0.6 scale so CookMushroom can bounce it up to full size.
+        cookedMushroomView.transform.localScale = new Vector3(0.6f, 0.6f, 0.6f);
+        rawMushroomView.SetActive(true);
+        cookedMushroomView.SetActive(false);
+        steamParticles.Stop();
+
+        isCooked = false;
+        timeToCook = 100;
+    }
+
+    public void CookMushroom()
+    {
+        isCooked = true;
+        isCooking = false;
+
+        rawMushroomView.SetActive(false);
+        cookedMushroomView.SetActive(true);
+
+        cookedMushroomView.transform.DOScale(Vector3.one, 0.5f).SetEase(Ease.OutElastic);
+
+        steamParticles.Stop();
+        if (mushroomCookingsource != null)
+        {
+            mushroomCookingsource.Stop();
+            mushroomCookingsource.loop = false;
+        }
+        GameManager.instance.soundKit.PlayClip(SceneSound.instance.mushroomCooked);
+    }
+
+    #region Monobehaviour
+    // Update is called once per frame
+    void Update()
+    {
+        if(isCooking && !isCooked)
+        {
+            timeToCook--;
+            if(timeToCook <= 0)
+            {
+                CookMushroom();
+            }
+        }
+    }
+
+    private void Start()
+    {
+        ResetView();
+    }
+    #endregion
+}

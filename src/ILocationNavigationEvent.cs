@@ -1,0 +1,9 @@
+/// <summary>
+/// ILocationNavigationEvent interface.
+/// </summary>
+public interface ILocationNavigationEvent {
+    /// <summary>
+    /// Event is raised after camera movement ends
+    /// </summary>
+    void OnCameraMovement();
+}
