@@ -1,8 +1,6 @@
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.EventSystems;
 using ZenraNia;
-using Games.Shared;
 using UnityStandardAssets.ImageEffects;
 
 /// <summary>

@@ -3,7 +3,6 @@ using DG.Tweening;
 using ZenraNia;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using UnityEngine.Serialization;
 using Random = UnityEngine.Random;
 
 public class OwlFeedbackAction : MonoBehaviour, IFeedbackAction

@@ -1,7 +1,6 @@
 using System.Collections;
 using ZenraNia;
 using UnityEngine;
-using UnityEngine.Serialization;
 
 /// <summary>
 /// While dragged over a character's head, toggles that character's skin colour every second until

@@ -3,7 +3,6 @@ using UnityEngine.Analytics;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Purchasing;
-using UnityEngine.Purchasing.Security;
 using UnityEngine.Events;
 using DG.Tweening;
 
