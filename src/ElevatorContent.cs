@@ -25,7 +25,7 @@ public class ElevatorContent : MonoBehaviour
             var character = characters[i];
             var captor = character.characterCaptor;
             character.characterLocation.OnCharacterLeft(character);
-            location.OnCharacterJoined(character, moveTheCharacter: true);
+            location.OnCharacterJoined(character, isCaptured: true);
             character.characterLocation = location;
         }
     }

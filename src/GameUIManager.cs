@@ -160,6 +160,25 @@ public class GameUIManager : Singleton<GameUIManager> {
         }
     }
 
+	/// <summary>
+	/// Counterpart of HideLockScreenIfNeeded: shows the lock when the current location is not in
+	/// freeLocations and the lock is not showing yet. The lock turns itself off when hidden, so it is
+	/// turned on first.
+	/// </summary>
+	public void ShowLockScreenIfNeeded () {
+        for (int i = 0; i < freeLocations.Length; i++) {
+            if (SceneLocationController.instance.actualLocation == freeLocations[i]) {
+                return;
+            }
+        }
+
+        if (!isShowingFreeVersionLock) {
+            lockFullVersion.gameObject.SetActive(true);
+            lockFullVersion.ShowLockFullVersion();
+            isShowingFreeVersionLock = true;
+        }
+    }
+
 	private void HideFullVersionAd()
 	{
 		if (isShowingFreeVersionLock) {

@@ -5,5 +5,5 @@ using UnityEngine.EventSystems;
 /// </summary>
 public interface IFeedbackAction {
 	// Call back for pointer down events. Inherets from Unity's EventSystems
-	void PlayFeedbackAction (PointerEventData eventData);
+	void PlayFeedbackAction (PointerEventData eventData = null);
 }
