@@ -3,8 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// One slot of the character dock. Its view holds originalCharacter while the character is in the dock;
-/// it pops up when the dock opens and goes down when it closes. It registers itself with the dock and
-/// the character on Awake.
+/// it pops up when the dock opens and goes down when it closes, and takes drags only while up. It
+/// registers itself with the dock and the character on Awake.
 /// </summary>
 public class CharacterSelectionButton : MonoBehaviour
 {
@@ -35,11 +35,14 @@ public class CharacterSelectionButton : MonoBehaviour
 	public void Pop(float delay)
 	{
 		AddCharacterToButton ();
+		SetButtonEnabled (true);
+		CheckEdgePosition ();
 		MoveView (posY, delay, Ease.OutBack);
 	}
 
 	public void GoDown()
 	{
+		SetButtonEnabled (false);
 		MoveView (posY - hiddenOffsetY, 0, Ease.InBack);
 	}
 
@@ -88,7 +91,8 @@ public class CharacterSelectionButton : MonoBehaviour
 		dock.characterSelectionButtons.Add (this);
 		originalCharacter.selectionButton = this;
 		posY = view.transform.localPosition.y;
-		// The dock starts closed, with the view down.
+		// The dock starts closed, with the view down and untouchable.
+		SetButtonEnabled (false);
 		view.transform.localPosition = new Vector3 (view.transform.localPosition.x, posY - hiddenOffsetY, view.transform.localPosition.z);
 	}
 }

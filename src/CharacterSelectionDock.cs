@@ -229,7 +229,8 @@ public class CharacterSelectionDock : MonoBehaviour
 				else if (direction == 1) 
 				{
 
-					positionMark = 0;
+					// -1 when no visible button lies to the left, so the character goes first.
+					positionMark = -1;
 
 					foreach (CharacterSelectionButton button in activeButtons) 
 					{
@@ -409,7 +410,7 @@ public class CharacterSelectionDock : MonoBehaviour
 		activeButtons.Clear ();
 		foreach (CharacterSelectionButton button in characterSelectionButtons) 
 		{
-			if (!button.CheckIfCharacterIsInActualRoom()) 
+			if (button.gameObject.activeSelf && !button.CheckIfCharacterIsInActualRoom()) 
 			{
 				activeButtons.Add (button);
 			}

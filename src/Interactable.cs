@@ -159,7 +159,8 @@ public class Interactable : MonoBehaviour, IPointerDownHandler, IPointerClickHan
         {
             dragDistance = Vector3.Distance(Camera.main.transform.position, transform.position);
         }
-        transform.position = Camera.main.ScreenPointToRay(eventData.position).GetPoint(dragDistance);
+        // The ray starts on the near plane, so the distance is laid off from the camera itself.
+        transform.position = Camera.main.transform.position + Camera.main.ScreenPointToRay(eventData.position).direction * dragDistance;
 
         RaycastHit[] hits = GetHitsUnder(eventData.position);
         bool isCaptured = UpdateReceivers(hits);

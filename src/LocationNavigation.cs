@@ -78,11 +78,6 @@ public class LocationNavigation : MonoBehaviour, IBeginDragHandler, IDragHandler
 
     private void MoveCamera(float movementDelta)
     {
-        if (locationNavigationEvent != null) 
-        {
-            locationNavigationEvent.OnCameraMovement();
-        }
-
         var newLocalPosition = SceneLocationController.instance.cameraTransform.localPosition;
 
         newLocalPosition.x += movementDelta;
@@ -91,6 +86,12 @@ public class LocationNavigation : MonoBehaviour, IBeginDragHandler, IDragHandler
         newLocalPosition.x = Mathf.Clamp(newLocalPosition.x, locationController.locationMinScroll, locationController.locationMaxScroll);
 
         SceneLocationController.instance.cameraTransform.localPosition = newLocalPosition;
+
+        // Raised after the move, so listeners read the new camera position.
+        if (locationNavigationEvent != null) 
+        {
+            locationNavigationEvent.OnCameraMovement();
+        }
     }
 
     void IBeginDragHandler.OnBeginDrag(PointerEventData eventData)
