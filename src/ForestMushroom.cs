@@ -93,6 +93,8 @@ public class ForestMushroom : MonoBehaviour, IDisposableEvent
         {
             mushroomCookingsource.Stop();
             mushroomCookingsource.loop = false;
+            // The kit may play the next clip on this source, so it is no longer the mushroom's to stop.
+            mushroomCookingsource = null;
         }
         GameManager.instance.soundKit.PlayClip(SceneSound.instance.mushroomCooked);
     }

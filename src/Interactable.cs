@@ -266,7 +266,8 @@ public class Interactable : MonoBehaviour, IPointerDownHandler, IPointerClickHan
             ZenraNia.Singleton<SceneLocationController>.instance.actualLocation.locationNavigation.OnInteractableExitFromScreenEdge();
         }
 
-        if (!isTaken)
+        // An item a receiver disposed of is gone, though no receiver reported taking it.
+        if (!isTaken && gameObject.activeSelf)
         {
             DropInActualLocation();
         }
