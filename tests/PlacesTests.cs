@@ -17,19 +17,7 @@ public class PlacesTests : GameTest
     /// </summary>
     private LocationController Place(string name, float y)
     {
-        GameObject place = Make.Inactive(name, scene.hotel.transform.parent, new Vector3(0, y, 0));
-        Make.Object("Interactables", place.transform);
-        GameObject backdrop = Make.Object("Backdrop", place.transform, new Vector3(0, 2, 5));
-        Make.Box(backdrop, new Vector3(60, 30, 0.1f));
-        LocationController location = place.AddComponent<LocationController>();
-        location.locationId = 60;
-        location.allowScroll = true;
-        location.cameraPosition = new Vector3(0, y + 5, -21);
-        location.cameraHorizontalRotation = 22;
-        location.locationAmbiance = new AudioClip(name + "Ambiance");
-        location.visibleLocations = new LocationController[0];
-        location.locationEvents = new UnityEvent[0];
-        location.locationNavigation = backdrop.AddComponent<LocationNavigation>();
+        LocationController location = Make.Place(name, scene.hotel.transform.parent, 60, y);
         scene.uiManager.freeLocations = scene.uiManager.freeLocations.Append(location).ToArray();
         return location;
     }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 
 /// <summary>
@@ -61,6 +62,29 @@ public static class Make
     public static ParticleSystem Particles(string name, Transform parent)
     {
         return Object(name, parent).AddComponent<ParticleSystem>();
+    }
+
+    /// <summary>
+    /// A place at height y, built inactive: its camera pose, an "Interactables" group and a backdrop that
+    /// scrolls it.
+    /// </summary>
+    public static LocationController Place(string name, Transform parent, int locationId, float y)
+    {
+        GameObject place = Inactive(name, parent, new Vector3(0, y, 0));
+        Object("Interactables", place.transform);
+        GameObject backdrop = Object("Backdrop", place.transform, new Vector3(0, 2, 5));
+        Box(backdrop, new Vector3(60, 30, 0.1f));
+
+        LocationController location = place.AddComponent<LocationController>();
+        location.locationId = locationId;
+        location.allowScroll = true;
+        location.cameraPosition = new Vector3(0, y + 5, -21);
+        location.cameraHorizontalRotation = 22;
+        location.locationAmbiance = new AudioClip(name + "Ambiance");
+        location.visibleLocations = new LocationController[0];
+        location.locationEvents = new UnityEvent[0];
+        location.locationNavigation = backdrop.AddComponent<LocationNavigation>();
+        return location;
     }
 
     /// <summary>

@@ -1,7 +1,6 @@
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using UnityEngine.Events;
 using UnityEngine.UI;
 using UnityStandardAssets.ImageEffects;
 using ZenraNia;
@@ -269,25 +268,10 @@ public class Scene
         uiManager.freeLocations = new LocationController[] { hotel, snow };
     }
 
-    /// <summary>
-    /// A place at height y: its camera pose, an "Interactables" group and a backdrop that scrolls it.
-    /// </summary>
     private LocationController Place(string name, Transform parent, int locationId, float y)
     {
-        GameObject place = Make.Object(name, parent, new Vector3(0, y, 0));
-        Make.Object("Interactables", place.transform);
-        GameObject backdrop = Make.Object("Backdrop", place.transform, new Vector3(0, 2, 5));
-        Make.Box(backdrop, new Vector3(60, 30, 0.1f));
-
-        LocationController location = place.AddComponent<LocationController>();
-        location.locationId = locationId;
-        location.allowScroll = true;
-        location.cameraPosition = new Vector3(0, y + 5, -21);
-        location.cameraHorizontalRotation = 22;
-        location.locationAmbiance = new AudioClip(name + "Ambiance");
-        location.visibleLocations = new LocationController[0];
-        location.locationEvents = new UnityEvent[0];
-        location.locationNavigation = backdrop.AddComponent<LocationNavigation>();
+        LocationController location = Make.Place(name, parent, locationId, y);
+        location.gameObject.SetActive(true);
         return location;
     }
 

@@ -141,13 +141,7 @@ namespace DG.Tweening
 
         public static Tweener DOFade(this Image target, float endValue, float duration)
         {
-            float from = 0;
-            return new Tweener(target, duration, () => from = target.color.a, e =>
-            {
-                Color c = target.color;
-                c.a = Mathf.LerpUnclamped(from, endValue, e);
-                target.color = c;
-            });
+            return FadeAlpha(target, endValue, duration, () => target.color, c => target.color = c);
         }
 
         public static Tweener DOColor(this Image target, Color endValue, float duration)
@@ -159,12 +153,17 @@ namespace DG.Tweening
 
         public static Tweener DOFade(this SpriteRenderer target, float endValue, float duration)
         {
+            return FadeAlpha(target, endValue, duration, () => target.color, c => target.color = c);
+        }
+
+        static Tweener FadeAlpha(Component target, float endValue, float duration, System.Func<Color> getColor, System.Action<Color> setColor)
+        {
             float from = 0;
-            return new Tweener(target, duration, () => from = target.color.a, e =>
+            return new Tweener(target, duration, () => from = getColor().a, e =>
             {
-                Color c = target.color;
+                Color c = getColor();
                 c.a = Mathf.LerpUnclamped(from, endValue, e);
-                target.color = c;
+                setColor(c);
             });
         }
 
