@@ -184,6 +184,10 @@ public class RunningAndStoreTests : GameTest
         Store.AnswerForTests(false, "1,99 €");
         StartPlaying();
         GoTo(2);
+        CharacterProperty teen = scene.park.locationCharacters.Find(c => c.name == "ParkTeen");
+        Vector3 before = teen.transform.position;
+        DragAndDrop(ScreenPoint(before + new Vector3(0, 0.8f, 0)), ScreenPoint(before + new Vector3(3, 1, 0)));
+        Assert.Equal(before, teen.transform.position);
         scene.uiManager.ShowBuyScreen();
         Host.Run(0.6f);
         Assert.Equal("1,99 €", scene.buyScreen.buyButtonText.text);
@@ -207,6 +211,8 @@ public class RunningAndStoreTests : GameTest
         Assert.False(scene.buyScreen.gameObject.activeSelf);
         Assert.False(scene.lockFullVersion.gameObject.activeSelf);
         Assert.All(DockButtons(), b => Assert.True(b.gameObject.activeSelf));
+        DragAndDrop(ScreenPoint(before + new Vector3(0, 0.8f, 0)), ScreenPoint(before + new Vector3(3, 1, 0)));
+        Assert.True(Vector3.Distance(before, teen.transform.position) > 1f);
 
         GoTo(4);
         Assert.False(scene.lockFullVersion.gameObject.activeSelf);

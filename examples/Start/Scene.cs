@@ -166,6 +166,7 @@ public class Scene
         lockGroup.gameObject.SetActive(false);
         lockFullVersion = lockGroup.gameObject.AddComponent<LockFullVersion>();
         lockFullVersion.Background = Make.Image("Background", lockGroup);
+        ((RectTransform)lockFullVersion.Background.transform).sizeDelta = new Vector2(Screen.width, Screen.height);
         lockFullVersion.lockTransform = Make.Rect("Lock", lockGroup);
         lockFullVersion.circleTransform = Make.Rect("Circle", lockGroup);
         uiManager.lockFullVersion = lockFullVersion;

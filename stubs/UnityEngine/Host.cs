@@ -1,6 +1,7 @@
 // The host's part of Unity, for the start and the tests (never called by src/): advances the loop and
-// delivers pointer input the way Unity's input module does (raycast through a PhysicsRaycaster).
+// delivers pointer input the way Unity's input module does (a UI hit first, else a PhysicsRaycaster's).
 using UnityEngine.EventSystems;
+using UnityEngine.UI;
 
 namespace UnityEngine
 {
@@ -45,10 +46,25 @@ namespace UnityEngine
 
         // ---- pointer input ----
 
-        // Nearest hit over every enabled PhysicsRaycaster on an active object; none: nothing is hit.
+        // An active, enabled raycast-target Graphic whose rectangle (sizeDelta about its position on a
+        // screen-space canvas, the canvas origin at the screen's centre) covers the point; else the nearest
+        // hit over every enabled PhysicsRaycaster on an active object; none: nothing is hit.
         static RaycastResult Raycast(Vector2 screenPoint)
         {
             var best = new RaycastResult { screenPosition = screenPoint };
+            foreach (var c in Engine.components.ToArray())
+            {
+                var graphic = c as Graphic;
+                var rect = graphic == null ? null : graphic.transform as RectTransform;
+                if (rect == null || graphic.destroyed || !graphic.isActiveAndEnabled || !graphic.raycastTarget) continue;
+                Transform canvas = rect;
+                while (canvas.parent is RectTransform) canvas = canvas.parent;
+                Vector3 offset = rect.position - canvas.position;
+                float dx = screenPoint.x - Screen.width * 0.5f - offset.x, dy = screenPoint.y - Screen.height * 0.5f - offset.y;
+                if (Mathf.Abs(dx) >= rect.sizeDelta.x * 0.5f || Mathf.Abs(dy) >= rect.sizeDelta.y * 0.5f) continue;
+                best.gameObject = graphic.gameObject;
+                return best;
+            }
             float bestDistance = float.PositiveInfinity;
             foreach (var c in Engine.components.ToArray())
             {

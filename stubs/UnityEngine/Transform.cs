@@ -133,6 +133,8 @@ namespace UnityEngine
 
     public class RectTransform : Transform
     {
+        public Vector2 sizeDelta { get; set; }
+
         public Vector2 anchoredPosition
         {
             get { return new Vector2(localPositionV.x, localPositionV.y); }
