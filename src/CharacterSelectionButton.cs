@@ -52,11 +52,16 @@ public class CharacterSelectionButton : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Puts the character in the dock, under this button's view.
+	/// Puts the character in the dock, under this button's view. A button already enabled (one added to
+	/// the open dock) has its view at the rest height at once; Pop enables after this and raises it.
 	/// </summary>
 	public void AddCharacterToButton()
 	{
 		originalCharacter.SetCharacterInSelectionBar ();
+		if (buttonTouchDetector.activeSelf)
+		{
+			view.transform.localPosition = new Vector3 (view.transform.localPosition.x, posY, view.transform.localPosition.z);
+		}
 	}
 
 	public void CheckEdgePosition()

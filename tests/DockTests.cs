@@ -70,6 +70,13 @@ public class DockTests : GameTest
         Assert.DoesNotContain(snowGirl, ActualLocation.locationCharacters);
         Assert.Equal(0.35f, DockX(girl), 2);
         Assert.Equal(-0.35f, DockX(grandpa), 2);
+        Assert.Equal(girl.posY, girl.view.transform.localPosition.y, 2);
+
+        CharacterSelectionButton mother = Button("Mother");
+        DragAndDrop(Center(scene.mother.touchDetectors[4].gameObject), DropArea - new Vector2(300, 0));
+        Host.Run(0.6f);
+        Assert.True(scene.mother.isCharacterInDock);
+        Assert.Equal(mother.posY, mother.view.transform.localPosition.y, 2);
 
         TapDockButton();
         Assert.False(scene.dockSlider.dockOpened);
