@@ -37,7 +37,7 @@ public class ElevatorContent : MonoBehaviour
     
     public void OnCharacterCaptured(CharacterProperty character)
     {
-        characters.Add(character);
+        if (!characters.Contains(character)) characters.Add(character);
     }
 
     /// <summary>

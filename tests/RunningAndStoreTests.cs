@@ -263,10 +263,18 @@ public class RunningAndStoreTests : GameTest
         seatObject.AddComponent<ElevatorCaptorEvents>().elevatorContent = elevator;
         GameObject seatTouch = Make.Object("SeatTouch", seatObject.transform);
         seatTouch.AddComponent<CharacterCaptorTouchDetector>().touchCollider = Make.Box(seatTouch, Vector3.one);
-        CharacterProperty rider = Character("Rider", new Vector3(-2, 0, -9), CharacterAge.Adult);
-        rider.characterCaptor = seat;
-        TurnOn(elevator, rider);
+        Make.Box(seatObject, new Vector3(1, 0.4f, 1));
+        TurnOn(elevator);
+        CharacterProperty rider = scene.mother;
+        DragAndDrop(ScreenPoint(rider.touchDetectors[4]), ScreenPoint(seat));
         Assert.Same(rider.interactable, seat.characterCaptured);
+        GoTo(1);
+        scene.dockSlider.OpenDock();
+        Host.Run(0.6f);
+        Assert.True(rider.isCharacterInDock);
+        scene.dockSlider.CloseDock(false);
+        GoTo(0);
+        Assert.Same(seatObject.transform, rider.transform.parent);
 
         elevator.SetElevatorInLocation(scene.snow, scene.snow.transform);
         Assert.Same(scene.snow.transform, elevator.transform.parent);
@@ -279,6 +287,7 @@ public class RunningAndStoreTests : GameTest
         seat.ReleaseCapturedCharacter();
         elevator.SetElevatorInLocation(scene.park, scene.park.transform);
         Assert.DoesNotContain(rider, scene.park.locationCharacters);
+        Assert.Contains(rider, scene.snow.locationCharacters);
         Assert.Same(scene.snow, rider.characterLocation);
     }
 
