@@ -6,12 +6,12 @@ public class StoreChildrenOnEnable : MonoBehaviour
 
 	void OnEnable()
 	{
-		// The count is taken first and child 0 is read each time, since storing moves each child
-		// out from under this transform.
+		// The count is taken first. Storing moves each child out from under this transform, so the
+		// next child to read comes after the ones left behind: i less the number stored so far.
 		int count = transform.childCount;
 		for (int i = 0; i < count; i++) {
 
-			Interactable it = transform.GetChild (0).GetComponent<Interactable> ();
+			Interactable it = transform.GetChild (i - (count - transform.childCount)).GetComponent<Interactable> ();
 			if (storage.CheckFreeSpace (it))
 			{
 				it.SetBusy (false);

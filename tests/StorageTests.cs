@@ -107,6 +107,8 @@ public class StorageTests : GameTest
         ReceiverStorage storage = Storage(2);
         GameObject contents = Make.Inactive("Contents", ActualLocation.transform);
         contents.AddComponent<StoreChildrenOnEnable>().storage = storage;
+        Interactable loose = Item("Loose", new Vector3(0, 0.5f, -10));
+        loose.transform.SetParent(contents.transform);
         Interactable[] items = { Storable("A", 0.5f, contents.transform), Storable("B", 1f, contents.transform), Storable("C", 1.5f, contents.transform) };
         Vector3 startPosition = items[0].transform.position;
         foreach (Interactable item in items)
@@ -119,6 +121,7 @@ public class StorageTests : GameTest
         Assert.Same(storage.slots[1], items[1].transform.parent);
         Assert.Equal(startPosition, items[0].transform.position);
         Assert.Same(contents.transform, items[2].transform.parent);
+        Assert.Same(contents.transform, loose.transform.parent);
         Assert.False(Played(storage.GetComponent<PlaySoundOnStorageEvent>().onStoredClip));
     }
 
