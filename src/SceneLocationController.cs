@@ -183,9 +183,9 @@ public class SceneLocationController : ZenraNia.Singleton<SceneLocationControlle
 				{
 					float actualDistance = Mathf.Abs (cameraTransform.localPosition.x - newCameraPosition.x);
 					// With horizontalDurationDependsOnDistance, the duration scales with the
-					// distance travelled. For example, a 4 s duration, distance 2 and range 8 give
-					// 1 s. If the min and max distances are equal, this divides by zero.
-					float maxDistance = Mathf.Abs (newLocation.locationMaxCameraDistance - newLocation.locationMinCameraDistance);
+					// distance travelled against the scroll range the camera is clamped to below.
+					// For example, a 4 s duration, distance 2 and range 8 give 1 s.
+					float maxDistance = Mathf.Abs (newLocation.locationMaxScroll - newLocation.locationMinScroll);
 
 					tempDurationX = locationChangeButton.transitionDuration.x * (actualDistance / maxDistance);
 					// The Z delay is extended by the unclamped duration, so Z starts after X has

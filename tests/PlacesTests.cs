@@ -106,6 +106,18 @@ public class PlacesTests : GameTest
         Assert.Equal(hotelTime, (float)LastStay["TimeSpent"], 1);
         Assert.True(scene.gameDelegate.touchRaycaster.enabled);
         Assert.True(scene.gameDelegate.allowDrag);
+
+        LocationController cove = Place("Cove", 300);
+        cove.locationMinCameraDistance = cove.locationMaxCameraDistance = 0;
+        TurnOn(cove);
+        LocationChangeButton toCove = Arrow(pier, cove);
+        toCove.transform.localPosition = new Vector3(-2.5f, 1, -10);
+        toCove.horizontalDurationDependsOnDistance = true;
+        Host.Tap(ScreenPoint(toCove));
+        Host.Run(1.2f);
+        Assert.Same(cove, ActualLocation);
+        Near(cove.cameraPosition, CameraTransform.localPosition);
+        Assert.True(scene.gameDelegate.touchRaycaster.enabled);
     }
 
     [Fact]
