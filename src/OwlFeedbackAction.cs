@@ -23,6 +23,8 @@ public class OwlFeedbackAction : MonoBehaviour, IFeedbackAction
 		if (animating)
 			return;
 
+		animating = true;
+
 		// Random.Range with int arguments excludes the maximum, so n is 0, 1 or 2.
 		int n = Random.Range(0, 3);
 
@@ -73,6 +75,12 @@ public class OwlFeedbackAction : MonoBehaviour, IFeedbackAction
 
 		int n = Random.Range(5, 8);
 		blinkTween = DOVirtual.DelayedCall(n, OwlAnimationBlink);
+	}
+
+	private void OnDestroy()
+	{
+		if (blinkTween != null)
+			blinkTween.Kill();
 	}
 
 	private void OwlKillAnimation()

@@ -57,6 +57,7 @@ public class AnimalsTests : SceneryTest
         owl.owlBody = Make.Object("Body", owl.transform).transform;
         owl.owlEyes = Make.Object("Eyes", owl.owlBody).transform;
         owl.owlFeathers = Make.Particles("Feathers", owl.transform);
+        owl.GetComponent<TapReaction>().cooldownTime = 0.2f;
         ScallopTapFeedback scallop = Tapped<ScallopTapFeedback>("Scallop", 0);
         scallop.scallopTop = Make.Object("Top", scallop.transform).transform;
         scallop.scallopBottom = Make.Object("Bottom", scallop.transform).transform;
@@ -81,6 +82,8 @@ public class AnimalsTests : SceneryTest
         Assert.Equal(15f, Angle(furin.transform), 0);
         Host.Run(0.2f);
         Assert.Equal(40f, Angle(scallop.scallopTop), 0);
+        Host.Tap(ScreenPoint(owl));
+        Assert.Equal(1, Played(Sounds.forestOwlTap));
 
         Host.Run(1f);
         Assert.Equal(0f, Angle(furin.transform), 1);
@@ -93,6 +96,8 @@ public class AnimalsTests : SceneryTest
         Host.Run(30f);
         Assert.True(squirrel.GetCurrentAnimatorStateInfo(0).IsName("Squirrel_ShowLookAndHide"));
         Assert.Equal(2, Played(Sounds.squirrelCameOut));
+        Host.Tap(ScreenPoint(owl));
+        Assert.Equal(2, Played(Sounds.forestOwlTap));
     }
 
     [Fact]
