@@ -25,6 +25,7 @@ public class ForestMushroom : MonoBehaviour, IDisposableEvent
     /// </summary>
     void IDisposableEvent.OnDisposeEnd()
     {
+        StopCooking();
         ResetView();
     }
 
@@ -52,6 +53,8 @@ public class ForestMushroom : MonoBehaviour, IDisposableEvent
         {
             mushroomCookingsource.Stop();
             mushroomCookingsource.loop = false;
+            // The kit may play the next clip on this source, so it is no longer the mushroom's to stop.
+            mushroomCookingsource = null;
         }
     }
 
