@@ -142,6 +142,7 @@ public class CharacterCaptor : ReceiverReaction
             // CHANGE CHARACTER STATE TO IDLE
             characterCaptured.character.stateController.SetState(CharacterState.Idle);
             characterCaptured.interactableRigidbody.isKinematic = false;
+            characterCaptured.interactableRigidbody.useGravity = true;
             // PUT BACK CHARACTER FROM CAPTOR TO LOCATION
             characterCaptured.transform.SetParent(ZenraNia.Singleton<SceneLocationController>.instance.actualLocation.transform);
             // SET THE DEFAULT CHARACTER ROTATION
