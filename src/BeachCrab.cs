@@ -86,6 +86,8 @@ public class BeachCrab : MonoBehaviour, IPointerClickHandler
     /// </summary>
     private void OnEnable()
     {
+        // A cooldown that ended while disabled has started a chain already.
+        KillSequence();
         SetRandomTrigger();
     }
 

@@ -35,11 +35,17 @@ public class RockingChair : MonoBehaviour, ICharacterCaptorEvents
 	}
 
 	/// <summary>
-	/// Old start and end tweens are killed first so a second capture never leaves two rotations
-	/// fighting over the view.
+	/// The old rocking loop, then the old start and end tweens, are killed first so a second capture
+	/// never leaves two rotations fighting over the view.
 	/// </summary>
 	void StartBalance()
 	{
+		if (balancingTween != null)
+		{
+			balancingTween.Kill ();
+			balancingTween = null;
+		}
+
 		if (startBalanceTween != null)
 		{
 			startBalanceTween.Kill ();
@@ -101,7 +107,7 @@ public class RockingChair : MonoBehaviour, ICharacterCaptorEvents
 			endBalanceTween = null;
 		}
 			
-		// This return tween is not stored, so nothing can kill it.
-		rockingChairView.DOLocalRotate (Vector3.zero, 0.5f, RotateMode.Fast);
+		// Stored so a new capture can kill it.
+		endBalanceTween = rockingChairView.DOLocalRotate (Vector3.zero, 0.5f, RotateMode.Fast);
 	}
 }
