@@ -184,7 +184,8 @@ public class SceneLocationController : ZenraNia.Singleton<SceneLocationControlle
 					float actualDistance = Mathf.Abs (cameraTransform.localPosition.x - newCameraPosition.x);
 					// With horizontalDurationDependsOnDistance, the duration scales with the
 					// distance travelled against the scroll range the camera is clamped to below.
-					// For example, a 4 s duration, distance 2 and range 8 give 1 s.
+					// For example, a 4 s duration, distance 2 and range 8 give 1 s. A place with no
+					// scroll range on this screen divides by zero.
 					float maxDistance = Mathf.Abs (newLocation.locationMaxScroll - newLocation.locationMinScroll);
 
 					tempDurationX = locationChangeButton.transitionDuration.x * (actualDistance / maxDistance);
