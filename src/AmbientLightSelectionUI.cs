@@ -92,7 +92,7 @@ public class AmbientLightSelectionUI : MonoBehaviour
             countDownToCollapseTween.Kill();
         }
 
-        Singleton<GameManager>.instance.soundKit.PlayClip(Singleton<SceneSound>.instance.OnDrag);
+        GameManager.instance.soundKit.PlayClip(SceneSound.instance.OnDrag);
         countDownToCollapseTween = DOVirtual.DelayedCall(timeToCollapse, Collapse);
     }
 

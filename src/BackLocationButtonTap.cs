@@ -20,7 +20,7 @@ public class BackLocationButtonTap : MonoBehaviour, IPointerClickHandler{
 	#region IPointerClickHandler implementation
 	void IPointerClickHandler.OnPointerClick (PointerEventData eventData){
 
-		Singleton<GameUIManager>.instance.OnTapOnBackToButton();
+		GameUIManager.instance.OnTapOnBackToButton();
 
 		// Kill running fades first so the tap fade-out is not overridden by the enable fade
 		// sequence.

@@ -100,8 +100,8 @@ public class BuyFullVersionController : MonoBehaviour {
 	public void OnBuyFullVersionTap(){
 		// The purchase runs only from the parental gate's success callback, never straight from
 		// the tap.
-		Singleton<UIController>.instance.parentalGate.Show ("Full Version", () => {
-			Singleton<GameManager>.instance.storeKit.BuyProductID (Singleton<GameManager>.instance.appDefinition.inAppId);
+		UIController.instance.parentalGate.Show ("Full Version", () => {
+			GameManager.instance.storeKit.BuyProductID (GameManager.instance.appDefinition.inAppId);
 		});
 	}
 
@@ -110,15 +110,15 @@ public class BuyFullVersionController : MonoBehaviour {
 	/// </summary>
 	public void ShowBuyFullVersionScreen(){
 		// The price is read again each time the screen opens.
-		buyButtonText.text = Singleton<GameManager>.instance.storeKit.GetProductPrice (Singleton<GameManager>.instance.appDefinition.inAppId);
+		buyButtonText.text = GameManager.instance.storeKit.GetProductPrice (GameManager.instance.appDefinition.inAppId);
 
-		Singleton<GameUIManager>.instance.lockFullVersion.lockTransform.gameObject.SetActive (false);
-		Singleton<GameUIManager>.instance.lockFullVersion.circleTransform.gameObject.SetActive (false);
+		GameUIManager.instance.lockFullVersion.lockTransform.gameObject.SetActive (false);
+		GameUIManager.instance.lockFullVersion.circleTransform.gameObject.SetActive (false);
 
-		Singleton<GameUIManager>.instance.locationSelector.Hide ();
-		Singleton<GameUIManager>.instance.ambientLightSelector.Hide ();
+		GameUIManager.instance.locationSelector.Hide ();
+		GameUIManager.instance.ambientLightSelector.Hide ();
 
-		Singleton<GameUIManager>.instance.HideBackLocationButton ();
+		GameUIManager.instance.HideBackLocationButton ();
 
 		// The screen starts 2000 units above and slides down over 0.5s.
 		fullVersionScreenGroup.anchoredPosition = new Vector2 (0f, 2000f);
@@ -126,21 +126,21 @@ public class BuyFullVersionController : MonoBehaviour {
 	}
 
 	public void HideBuyFullVersionScreen(){
-		Singleton<GameUIManager>.instance.lockFullVersion.lockTransform.gameObject.SetActive (true);
-		Singleton<GameUIManager>.instance.lockFullVersion.circleTransform.gameObject.SetActive (true);
+		GameUIManager.instance.lockFullVersion.lockTransform.gameObject.SetActive (true);
+		GameUIManager.instance.lockFullVersion.circleTransform.gameObject.SetActive (true);
 
-		Singleton<GameUIManager>.instance.locationSelector.Show ();
-		Singleton<GameUIManager>.instance.ambientLightSelector.Show ();
+		GameUIManager.instance.locationSelector.Show ();
+		GameUIManager.instance.ambientLightSelector.Show ();
 
 		// The lock is set active again when the slide ends. The back button returns only if the
 		// current location has one. Deactivating the group fires OnDisable, which stops the glow
 		// loop.
 		fullVersionScreenGroup.transform.DOLocalMoveY (2000f, 0.5f).SetEase (Ease.InOutQuad).OnComplete (() => {
-			if (Singleton<SceneLocationController>.instance.actualLocation.backLocationButton != null) {
-				Singleton<GameUIManager>.instance.ShowBackLocationButton ();
+			if (SceneLocationController.instance.actualLocation.backLocationButton != null) {
+				GameUIManager.instance.ShowBackLocationButton ();
 			}
-			Singleton<GameUIManager>.instance.lockFullVersion.lockTransform.gameObject.SetActive (true);
-			Singleton<GameUIManager>.instance.lockFullVersion.circleTransform.gameObject.SetActive (true);
+			GameUIManager.instance.lockFullVersion.lockTransform.gameObject.SetActive (true);
+			GameUIManager.instance.lockFullVersion.circleTransform.gameObject.SetActive (true);
 
 			fullVersionScreenGroup.gameObject.SetActive (false);
 		});

@@ -85,8 +85,8 @@ public class ChangeHairColorOnDrag : CharacterInteraction
 
         if (characterToReact != null)
         {
-            Singleton<EffectsController>.instance.ShowSuccessParticles(Camera.main.WorldToScreenPoint(transform.position));    
-            Singleton<GameManager>.instance.soundKit.PlayClip(Singleton<SceneSound>.instance.OnSuccess);
+            EffectsController.instance.ShowSuccessParticles(Camera.main.WorldToScreenPoint(transform.position));    
+            GameManager.instance.soundKit.PlayClip(SceneSound.instance.OnSuccess);
             characterToReact.appearance.ToggleHairColor();
         }
         

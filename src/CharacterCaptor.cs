@@ -124,7 +124,7 @@ public class CharacterCaptor : ReceiverReaction
 
         if (isGameStarted && playSound)
         {
-            ZenraNia.Singleton<GameManager>.instance.soundKit.PlayClip(ZenraNia.Singleton<SceneSound>.instance.characterCaptured);
+            GameManager.instance.soundKit.PlayClip(SceneSound.instance.characterCaptured);
         }
     }
 
@@ -144,7 +144,7 @@ public class CharacterCaptor : ReceiverReaction
             characterCaptured.interactableRigidbody.isKinematic = false;
             characterCaptured.interactableRigidbody.useGravity = true;
             // PUT BACK CHARACTER FROM CAPTOR TO LOCATION
-            characterCaptured.transform.SetParent(ZenraNia.Singleton<SceneLocationController>.instance.actualLocation.transform);
+            characterCaptured.transform.SetParent(SceneLocationController.instance.actualLocation.transform);
             // SET THE DEFAULT CHARACTER ROTATION
             characterCaptured.transform.localRotation = Quaternion.identity;
             // Resets the view offset so the seated pose leaves no shift on the free character.
@@ -186,7 +186,7 @@ public class CharacterCaptor : ReceiverReaction
     bool isGameStarted;
     void OnGameStateChanged()
     {
-        GameState gameState = ZenraNia.Singleton<GameManager>.instance.gameState;
+        GameState gameState = GameManager.instance.gameState;
         if (gameState == GameState.Playing)
         {
             isGameStarted = true;
@@ -214,6 +214,6 @@ public class CharacterCaptor : ReceiverReaction
         }
 
         // Subscribed in Start with no matching unsubscribe shown.
-        ZenraNia.Singleton<GameManager>.instance.gameStateChanged += OnGameStateChanged;
+        GameManager.instance.gameStateChanged += OnGameStateChanged;
     }
 }

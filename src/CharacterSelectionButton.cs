@@ -81,7 +81,7 @@ public class CharacterSelectionButton : MonoBehaviour
 
 	public bool CheckIfCharacterIsInActualRoom()
 	{
-		return ZenraNia.Singleton<SceneLocationController>.instance.actualLocation.CheckIfCharacterIsInLocation (originalCharacter);
+		return SceneLocationController.instance.actualLocation.CheckIfCharacterIsInLocation (originalCharacter);
 	}
 
 	private void MoveView(float y, float delay, Ease ease)

@@ -38,7 +38,7 @@ public class CharacterSelectionDetector : ReceiverReaction {
 		// changes nothing.
 		if (interactable == interactableToReact) {
 			dock.AddCharacterToDock (interactable.character, positionDelta, false);
-			Singleton<GameManager>.instance.soundKit.PlayClip (Singleton<SceneSound>.instance.CloseWindow, SoundKitChannel.SFX_CHANNEL);
+			GameManager.instance.soundKit.PlayClip (SceneSound.instance.CloseWindow, SoundKitChannel.SFX_CHANNEL);
 			// Clearing the pending slot lets the next character be accepted.
 			interactableToReact = null;
 			return true;

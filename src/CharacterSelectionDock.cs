@@ -64,7 +64,7 @@ public class CharacterSelectionDock : MonoBehaviour
 		}
 
 		SetArrows ();
-		ZenraNia.Singleton<GameUIManager>.instance.HideBackLocationButton ();
+		GameUIManager.instance.HideBackLocationButton ();
 	}
 
 	public void Hide()
@@ -74,9 +74,9 @@ public class CharacterSelectionDock : MonoBehaviour
 			activeButtons [i].GoDown ();
 		}
 
-		if (ZenraNia.Singleton<SceneLocationController>.instance.actualLocation.backLocationButton != null) 
+		if (SceneLocationController.instance.actualLocation.backLocationButton != null) 
 		{
-			ZenraNia.Singleton<GameUIManager>.instance.ShowBackLocationButton ();
+			GameUIManager.instance.ShowBackLocationButton ();
 		}
 	}
 
@@ -269,7 +269,7 @@ public class CharacterSelectionDock : MonoBehaviour
 
 		if (!isOnStart) 
 		{
-			ZenraNia.Singleton<SceneLocationController>.instance.actualLocation.OnCharacterLeft (character);
+			SceneLocationController.instance.actualLocation.OnCharacterLeft (character);
 		}
 
 	}
@@ -367,12 +367,12 @@ public class CharacterSelectionDock : MonoBehaviour
 	{
 		actualButton.SetButtonEnabled(false);
 
-		actualCharacter.transform.SetParent (ZenraNia.Singleton<SceneLocationController>.instance.actualLocation.transform);
+		actualCharacter.transform.SetParent (SceneLocationController.instance.actualLocation.transform);
 		actualCharacter.PullCharacterFromSelectionBar ();
 		Interactable.TransferTouch (eventData, actualCharacter.gameObject);
 		
-		actualCharacter.MoveToNewLocation (ZenraNia.Singleton<SceneLocationController>.instance.actualLocation);
-		ZenraNia.Singleton<EffectsController>.instance.ShowSmokeParticles (eventData.position);
+		actualCharacter.MoveToNewLocation (SceneLocationController.instance.actualLocation);
+		EffectsController.instance.ShowSmokeParticles (eventData.position);
 
 		float distanceToCamera = Vector3.Distance (actualCharacter.transform.position + Camera.main.transform.forward * 3.5f, Camera.main.transform.position);
 
@@ -486,7 +486,7 @@ public class CharacterSelectionDock : MonoBehaviour
 		// only show characters that come in free version
 		foreach(CharacterSelectionButton button in characterSelectionButtons)
 		{
-			button.gameObject.SetActive (button.isIncludedInFreeVersion || ZenraNia.Singleton<GameManager>.instance.appDefinition.isFullVersion);
+			button.gameObject.SetActive (button.isIncludedInFreeVersion || GameManager.instance.appDefinition.isFullVersion);
 		}
 
 	}

@@ -12,7 +12,7 @@ public class FullVersionScrollNavigation : MonoBehaviour, IBeginDragHandler, IDr
 
 	public void OnDrag(PointerEventData eventData) {
 		// Drags on the store screen pan the current location.
-		Singleton<SceneLocationController>.instance.actualLocation.locationNavigation.MoveOnDrag (eventData);
+		SceneLocationController.instance.actualLocation.locationNavigation.MoveOnDrag (eventData);
 	}
 
 	public void OnEndDrag(PointerEventData eventData) {

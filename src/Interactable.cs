@@ -96,7 +96,7 @@ public class Interactable : MonoBehaviour, IPointerDownHandler, IPointerClickHan
     /// </summary>
     public void DropInActualLocation()
     {
-        LocationController actualLocation = ZenraNia.Singleton<SceneLocationController>.instance.actualLocation;
+        LocationController actualLocation = SceneLocationController.instance.actualLocation;
         if (character != null)
         {
             character.MoveToNewLocation(actualLocation);
@@ -263,7 +263,7 @@ public class Interactable : MonoBehaviour, IPointerDownHandler, IPointerClickHan
         if (isOnScreenEdge)
         {
             isOnScreenEdge = false;
-            ZenraNia.Singleton<SceneLocationController>.instance.actualLocation.locationNavigation.OnInteractableExitFromScreenEdge();
+            SceneLocationController.instance.actualLocation.locationNavigation.OnInteractableExitFromScreenEdge();
         }
 
         // An item a receiver disposed of is gone, though no receiver reported taking it.
@@ -380,7 +380,7 @@ public class Interactable : MonoBehaviour, IPointerDownHandler, IPointerClickHan
 
     private void UpdateScreenEdge(float screenX)
     {
-        LocationNavigation navigation = ZenraNia.Singleton<SceneLocationController>.instance.actualLocation.locationNavigation;
+        LocationNavigation navigation = SceneLocationController.instance.actualLocation.locationNavigation;
         float margin = Screen.width * screenEdgeMargin;
         if (screenX < margin || screenX > Screen.width - margin)
         {

@@ -36,7 +36,7 @@ public class InteractablesPool : MonoBehaviour, IBeginDragHandler, IDragHandler
 
         Interactable interactable = pooledInteractables[pooledInteractables.Count - 1];
         pooledInteractables.RemoveAt(pooledInteractables.Count - 1);
-        interactable.transform.SetParent(ZenraNia.Singleton<SceneLocationController>.instance.actualLocation.interactablesGroup);
+        interactable.transform.SetParent(SceneLocationController.instance.actualLocation.interactablesGroup);
         interactable.transform.position = transform.position;
         interactable.gameObject.SetActive(true);
 

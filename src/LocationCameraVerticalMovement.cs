@@ -19,7 +19,7 @@ public class LocationCameraVerticalMovement : MonoBehaviour, ILocationNavigation
 	
 	private void SetVerticalPositionCamera(){
 
-		Vector3 pos = Singleton<SceneLocationController>.instance.cameraTransform.localPosition;
+		Vector3 pos = SceneLocationController.instance.cameraTransform.localPosition;
 
 		// Outside the min/max band the height is held at the end value, so it never extrapolates.
 		if( pos.x < minCameraHorizontalPosition ) pos.y = verticalPositionOnMin;
@@ -33,7 +33,7 @@ public class LocationCameraVerticalMovement : MonoBehaviour, ILocationNavigation
 			pos.y = verticalPositionOnMin - (pos.x-minCameraHorizontalPosition) * diffVert / diffHor;
 		}
 
-		Singleton<SceneLocationController>.instance.cameraTransform.localPosition = pos;
+		SceneLocationController.instance.cameraTransform.localPosition = pos;
 	}
 
     void ILocationNavigationEvent.OnCameraMovement(){

@@ -52,9 +52,9 @@ public class LocationChangeButton : MonoBehaviour, IPointerClickHandler{
 	public void ChangeLocation( ){
 
 		// Ignores taps while a move is running, so transitions and clip never start twice.
-		if( Singleton<SceneLocationController>.instance.isMovingToNewLocation ) return;
+		if( SceneLocationController.instance.isMovingToNewLocation ) return;
 
-		Singleton<SceneLocationController>.instance.MoveToNewLocation(newLocation, this);
+		SceneLocationController.instance.MoveToNewLocation(newLocation, this);
 
 
 		// Every ILocationChangeTransition on this GameObject, collected in Awake, plays its entry
@@ -95,14 +95,14 @@ public class LocationChangeButton : MonoBehaviour, IPointerClickHandler{
 
 		// Checked again because the delayed call runs later.
 		if( locationChangeClip != null )
-			Singleton<GameManager>.instance.soundKit.PlayClip(locationChangeClip, SoundKitChannel.SFX_CHANNEL);
+			GameManager.instance.soundKit.PlayClip(locationChangeClip, SoundKitChannel.SFX_CHANNEL);
 	}
 
 	void IPointerClickHandler.OnPointerClick (PointerEventData eventData){
 
 		// The room-change sound plays on every tap, even when ChangeLocation returns early while a
 		// move is running.
-		Singleton<GameManager>.instance.soundKit.PlayClip( Singleton<SceneSound>.instance.ChangeRoom );
+		GameManager.instance.soundKit.PlayClip( SceneSound.instance.ChangeRoom );
 		ChangeLocation();
 	}
 	#endregion

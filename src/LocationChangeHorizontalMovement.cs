@@ -16,9 +16,9 @@ public class LocationChangeHorizontalMovement : MonoBehaviour, IPointerClickHand
 	public void MoveCameraAndChangeLocation(){
 
 		// Touch input and drag are turned off here and not turned back on in this class.
-		Singleton<GameDelegate>.instance.touchRaycaster    .enabled = false;
-		Singleton<GameDelegate>.instance.touchRaycaster2D  .enabled = false;
-		Singleton<GameDelegate>.instance.allowDrag         = false;
+		GameDelegate.instance.touchRaycaster    .enabled = false;
+		GameDelegate.instance.touchRaycaster2D  .enabled = false;
+		GameDelegate.instance.allowDrag         = false;
 
 		locationChangeButton.CheckElevator();
 
@@ -32,15 +32,15 @@ public class LocationChangeHorizontalMovement : MonoBehaviour, IPointerClickHand
 			// location's.
 			pos       = Mathf.Clamp(
 				pos,
-				Singleton<SceneLocationController>.instance.actualLocation.locationMinScroll,
-				Singleton<SceneLocationController>.instance.actualLocation.locationMaxScroll );
+				SceneLocationController.instance.actualLocation.locationMinScroll,
+				SceneLocationController.instance.actualLocation.locationMaxScroll );
 			
 			camPos.x  = pos;
 		}
 
-		float distance = Mathf.Abs( Singleton<SceneLocationController>.instance.cameraTransform.localPosition.x - camPos.x );
+		float distance = Mathf.Abs( SceneLocationController.instance.cameraTransform.localPosition.x - camPos.x );
 
-		Singleton<GameManager>.instance.soundKit.PlayClip( Singleton<SceneSound>.instance.ChangeRoom );
+		GameManager.instance.soundKit.PlayClip( SceneSound.instance.ChangeRoom );
 
 		// Short moves under 0.8 units skip the pan and just wait the delay before changing
 		// location.
@@ -54,7 +54,7 @@ public class LocationChangeHorizontalMovement : MonoBehaviour, IPointerClickHand
 			// units 1 s.
 			float duration = Mathf.Sqrt(distance) * 0.25f;
 
-			Singleton<SceneLocationController>.instance.cameraTransform.DOLocalMoveX(camPos.x, duration)
+			SceneLocationController.instance.cameraTransform.DOLocalMoveX(camPos.x, duration)
 				.SetDelay(locationChangeButton.transitionDelay.x)
 				.SetEase(Ease.InOutSine)
 				.OnComplete(ChangeLocationAfterAnimation);

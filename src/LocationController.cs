@@ -142,7 +142,7 @@ public class LocationController : MonoBehaviour, ILocationTransition
         }
 
         // PLAY EVENTS ONLY IF WE ENTER IN THE ACTUAL LOCATION WHEN IT IS OPENED
-        if (ZenraNia.Singleton<SceneLocationController>.instance.actualLocation == this)
+        if (SceneLocationController.instance.actualLocation == this)
         {
             for (int i = 0; i < locationEvents.Length; i++)
             {
@@ -226,7 +226,7 @@ public class LocationController : MonoBehaviour, ILocationTransition
         for (int i = 0; i < locationChangeButtons.Length; i++)
         {
             // Arrows come back only on the location that is now current.
-            locationChangeButtons[i].SetArrowEnabled(ZenraNia.Singleton<SceneLocationController>.instance.actualLocation == this);
+            locationChangeButtons[i].SetArrowEnabled(SceneLocationController.instance.actualLocation == this);
         }
     }
 
@@ -269,7 +269,7 @@ public class LocationController : MonoBehaviour, ILocationTransition
         if (locationRandomSoundsSource != null)
         {
             int rdClip = Random.Range(0, locationRandomClips.Length);
-            locationRandomSoundsSource = ZenraNia.Singleton<GameManager>.instance.soundKit.PlayClip(locationRandomClips[rdClip], locationRandomSoundsSource);
+            locationRandomSoundsSource = GameManager.instance.soundKit.PlayClip(locationRandomClips[rdClip], locationRandomSoundsSource);
             // Wait is random between half and twice the average. An average of 10 gives 5 to 20
             // seconds.
             float delayModifier = Random.Range(averageDelayBetweenRandomClips * 0.5f, averageDelayBetweenRandomClips * 2f);
@@ -298,7 +298,7 @@ public class LocationController : MonoBehaviour, ILocationTransition
         locationMinScroll = locationMinCameraDistance - ((screenRate - 2.16f) * -1.2f * 2f);
         locationMaxScroll = locationMaxCameraDistance + ((screenRate - 2.16f) * -1.2f * 2f);
 
-        ZenraNia.Singleton<SceneLocationController>.instance.AddLocation(this);
+        SceneLocationController.instance.AddLocation(this);
 
         // The extra source is added after GetComponents, so it stays out of the round-robin pool.
         if (locationRandomClips != null && locationRandomClips.Length > 0)

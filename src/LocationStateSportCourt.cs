@@ -73,19 +73,19 @@ void ILocationState.OnLocationEnter(){
 	
 		// Servo sounds are muted until the game reaches Playing, so the Start-time show is silent.
 		if( servoClip1 != null && isGameStarted )
-			Singleton<GameManager>.instance.soundKit.PlayClip(servoClip1);
+			GameManager.instance.soundKit.PlayClip(servoClip1);
 	}
 
 	void PlayServoClip2(){
 	
 		if( servoClip2 != null && isGameStarted )
-			Singleton<GameManager>.instance.soundKit.PlayClip(servoClip2);
+			GameManager.instance.soundKit.PlayClip(servoClip2);
 	}
 
 	void PlayServoClip3(){
 	
 		if( servoClip3 != null && isGameStarted )
-			Singleton<GameManager>.instance.soundKit.PlayClip(servoClip3);
+			GameManager.instance.soundKit.PlayClip(servoClip3);
 	}
 
 	/// <summary>
@@ -196,13 +196,13 @@ void ILocationState.OnLocationEnter(){
 
 	void OnGameStateChanged(){
 
-		GameState state = Singleton<GameManager>.instance.gameState;
+		GameState state = GameManager.instance.gameState;
 		if( state == GameState.Playing ){
 
 			isGameStarted = true;
 
 			// Unsubscribes after the first Playing state, since the flag never needs resetting.
-			Singleton<GameManager>.instance.gameStateChanged -= OnGameStateChanged;
+			GameManager.instance.gameStateChanged -= OnGameStateChanged;
 		}
 	}
 
@@ -222,7 +222,7 @@ void ILocationState.OnLocationEnter(){
 	// Use this for initialization
 	void Start () {
 		
-		Singleton<GameManager>.instance.gameStateChanged += OnGameStateChanged;
+		GameManager.instance.gameStateChanged += OnGameStateChanged;
 		// Set start state
 		actualState = startingState;
 		// Shows the start state with no hide step, assuming every piece begins in its hidden pose.

@@ -83,10 +83,10 @@ public class LocationStatesController : MonoBehaviour {
 		});
 		
 		// Locations without an ILocationState ignore the tap, and the highlight does not change.
-		if( Singleton<SceneLocationController>.instance.actualLocation.locationState != null){
+		if( SceneLocationController.instance.actualLocation.locationState != null){
 
-			Singleton<GameManager>.instance.soundKit.PlayClip( Singleton<SceneSound>.instance.ChangeRoom );
-			Singleton<SceneLocationController>.instance.actualLocation.locationState.OnLocationStateChange(stateNum);
+			GameManager.instance.soundKit.PlayClip( SceneSound.instance.ChangeRoom );
+			SceneLocationController.instance.actualLocation.locationState.OnLocationStateChange(stateNum);
 			setSelection( stateNum );
 		}
 	}

@@ -92,7 +92,7 @@ public class Luggage : TouchEvent
             storage.transform.DOScale(Vector3.zero, 0.2f).OnComplete(ToggleStorage);
         }
 
-        Singleton<GameManager>.instance.soundKit.PlayClip(Singleton<SceneSound>.instance.OnTapSound);
+        GameManager.instance.soundKit.PlayClip(SceneSound.instance.OnTapSound);
     }
 
     /// <summary>

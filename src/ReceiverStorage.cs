@@ -49,7 +49,7 @@ public class ReceiverStorage : ReceiverReaction
     {
         storedItems.Remove(interactable.storable);
         interactable.storable.orderInReceiver = -1;
-        interactable.transform.SetParent(ZenraNia.Singleton<SceneLocationController>.instance.actualLocation.interactablesGroup);
+        interactable.transform.SetParent(SceneLocationController.instance.actualLocation.interactablesGroup);
 
         foreach (IStorageEvent storageEvent in GetComponents<IStorageEvent>())
         {

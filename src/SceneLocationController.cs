@@ -88,12 +88,12 @@ public class SceneLocationController : ZenraNia.Singleton<SceneLocationControlle
 			isMovingToNewLocation = true;
 
 			// Toggle raycast
-			ZenraNia.Singleton<GameDelegate>.instance.touchRaycaster.enabled = false;
-			ZenraNia.Singleton<GameDelegate>.instance.touchRaycaster2D.enabled = false;
-			ZenraNia.Singleton<GameDelegate>.instance.allowDrag = false;
+			GameDelegate.instance.touchRaycaster.enabled = false;
+			GameDelegate.instance.touchRaycaster2D.enabled = false;
+			GameDelegate.instance.allowDrag = false;
 
 			// Hide Back Location Button
-			ZenraNia.Singleton<GameUIManager>.instance.HideBackLocationButton ();
+			GameUIManager.instance.HideBackLocationButton ();
 
 			// Warn locations about the location start change
 			foreach (LocationController lController in locationControllers)
@@ -211,18 +211,18 @@ public class SceneLocationController : ZenraNia.Singleton<SceneLocationControlle
 			// Close Character Selection Dock
 			characterSelectionDock.slider.CloseDock (false);
 
-			if (!ZenraNia.Singleton<GameManager>.instance.appDefinition.isFullVersion) 
+			if (!GameManager.instance.appDefinition.isFullVersion) 
 			{
-				ZenraNia.Singleton<GameUIManager>.instance.HideLockScreenIfNeeded ();			
+				GameUIManager.instance.HideLockScreenIfNeeded ();			
 			}
 
 
 			// Play ambiance sound
-			if (ZenraNia.Singleton<SceneSound>.instance.ambianceSource != null) 
+			if (SceneSound.instance.ambianceSource != null) 
 			{
 				// Fades out the old ambiance before starting the new one. Without a current
 				// source, the new one starts at once.
-				ZenraNia.Singleton<SceneSound>.instance.ambianceSource.DOFade (0, 0.5f).OnComplete (SetLocationAmbianceSound);
+				SceneSound.instance.ambianceSource.DOFade (0, 0.5f).OnComplete (SetLocationAmbianceSound);
 			}
 			else
 			{
@@ -387,10 +387,10 @@ public class SceneLocationController : ZenraNia.Singleton<SceneLocationControlle
 		public void OnLocationChangeTransitionEnded()
 		{
 
-			if (!ZenraNia.Singleton<GameManager>.instance.appDefinition.isFullVersion)
+			if (!GameManager.instance.appDefinition.isFullVersion)
 			{
 				// Forces Lock Screen to be over everything else
-				ZenraNia.Singleton<GameUIManager>.instance.ShowLockScreenIfNeeded ();
+				GameUIManager.instance.ShowLockScreenIfNeeded ();
 			}
 
 
@@ -420,13 +420,13 @@ public class SceneLocationController : ZenraNia.Singleton<SceneLocationControlle
 			// Show back button
 			if (actualLocation.backLocationButton != null) 
 			{
-				ZenraNia.Singleton<GameUIManager>.instance.ShowBackLocationButton ();
+				GameUIManager.instance.ShowBackLocationButton ();
 			}
 
 			// Toggle raycast
-			ZenraNia.Singleton<GameDelegate>.instance.touchRaycaster.enabled = true;
-			ZenraNia.Singleton<GameDelegate>.instance.touchRaycaster2D.enabled = true;
-			ZenraNia.Singleton<GameDelegate>.instance.allowDrag = true;
+			GameDelegate.instance.touchRaycaster.enabled = true;
+			GameDelegate.instance.touchRaycaster2D.enabled = true;
+			GameDelegate.instance.allowDrag = true;
 		}
 
 		private void OnCurtainTransitionEnded()
@@ -435,7 +435,7 @@ public class SceneLocationController : ZenraNia.Singleton<SceneLocationControlle
 			Vector3 newCameraHorizontalRotation = new Vector3 (actualLocation.cameraHorizontalRotation, 0f, 0f);
 
 
-			ZenraNia.Singleton<GameManager>.instance.soundKit.PlayClip (ZenraNia.Singleton<SceneSound>.instance.busHorn);
+			GameManager.instance.soundKit.PlayClip (SceneSound.instance.busHorn);
 
 			// The camera starts 2 units further along Z behind the curtain, then moves in over 1 s
 			// after a 1 s hold. The curtain leaves during that hold.
@@ -463,11 +463,11 @@ public class SceneLocationController : ZenraNia.Singleton<SceneLocationControlle
 			if (actualLocation.locationAmbiance != null) 
 			{
 				// Stops the fade-out tween on the old source before the reference is replaced.
-				DOTween.Kill (ZenraNia.Singleton<SceneSound>.instance.ambianceSource);
-				ZenraNia.Singleton<SceneSound>.instance.ambianceSource = ZenraNia.Singleton<GameManager>.instance.soundKit.PlayClip (actualLocation.locationAmbiance, ZenraNia.SoundKitChannel.VOICE_CHANNEL);
-				ZenraNia.Singleton<SceneSound>.instance.ambianceSource.volume = 0;
-				ZenraNia.Singleton<SceneSound>.instance.ambianceSource.loop = true;
-				ZenraNia.Singleton<SceneSound>.instance.ambianceSource.DOFade (1, 1);
+				DOTween.Kill (SceneSound.instance.ambianceSource);
+				SceneSound.instance.ambianceSource = GameManager.instance.soundKit.PlayClip (actualLocation.locationAmbiance, ZenraNia.SoundKitChannel.VOICE_CHANNEL);
+				SceneSound.instance.ambianceSource.volume = 0;
+				SceneSound.instance.ambianceSource.loop = true;
+				SceneSound.instance.ambianceSource.DOFade (1, 1);
 			}
 		}
 
@@ -483,7 +483,7 @@ public class SceneLocationController : ZenraNia.Singleton<SceneLocationControlle
 				{ "Location", locationName },
 				{ "TimeSpent" , timeSpent }
 			};
-			ZenraNia.Singleton<GameManager>.instance.analyticsKit.Post ("TimeSpentInRoom", params_);
+			GameManager.instance.analyticsKit.Post ("TimeSpentInRoom", params_);
 		}
 
 	#endregion

@@ -84,8 +84,8 @@ public class SunscreenCharacterInteraction : CharacterInteraction
 
         if (characterToReact != null)
         {
-            Singleton<EffectsController>.instance.ShowSuccessParticles(Camera.main.WorldToScreenPoint(transform.position));    
-            Singleton<GameManager>.instance.soundKit.PlayClip(Singleton<SceneSound>.instance.OnSuccess);
+            EffectsController.instance.ShowSuccessParticles(Camera.main.WorldToScreenPoint(transform.position));    
+            GameManager.instance.soundKit.PlayClip(SceneSound.instance.OnSuccess);
             characterToReact.appearance.ToggleSkinColor();
         }
         

@@ -16,7 +16,7 @@ public class VendingMachineReactionReceiver : ReceiverReaction {
 
 	public override bool OnDropOver (Interactable interactable) {
 		if (interactableToReact == interactable) {
-			Singleton<EffectsController>.instance.ShowSmokeParticlesInWorldPosition (transform.position);
+			EffectsController.instance.ShowSmokeParticlesInWorldPosition (transform.position);
 
 			// Smoke is shown before disposing the bottle.
 			interactable.disposable.Dispose ();

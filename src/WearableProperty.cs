@@ -49,7 +49,7 @@ public class WearableProperty : InteractableProperty
         }
         else
         {
-            transform.SetParent(ZenraNia.Singleton<SceneLocationController>.instance.actualLocation.interactablesGroup);
+            transform.SetParent(SceneLocationController.instance.actualLocation.interactablesGroup);
         }
 
         foreach (IWearableEvents wearableEvent in GetComponents<IWearableEvents>())
