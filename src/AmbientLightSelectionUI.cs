@@ -47,7 +47,7 @@ public class AmbientLightSelectionUI : MonoBehaviour
     private Tween countDownToCollapseTween = null;
     private readonly Color alphaColor      = new Color(1f, 1f, 1f, 0f);
     private bool isCollapsed               = true;
-    private float delta                    = 0f;
+    private float touchWorldX              = 0f;
     private bool isSelectorVisible         = false;
 
     /// <summary>
@@ -107,17 +107,17 @@ public class AmbientLightSelectionUI : MonoBehaviour
         }
         
         float distance = eventData.pointerPressRaycast.worldPosition.z - Camera.main.transform.position.z;
-        Vector3 ppos = new Vector3(eventData.position.x, eventData.position.y, distance);
-        Vector3 wtsp = Camera.main.ScreenToWorldPoint(ppos);
+        Vector3 screenPosition = new Vector3(eventData.position.x, eventData.position.y, distance);
+        Vector3 worldPosition = Camera.main.ScreenToWorldPoint(screenPosition);
 
-        delta = wtsp.x;
+        touchWorldX = worldPosition.x;
     }
 
     public void OnTouch(PointerEventData eventData)
     {
         float distance = eventData.pointerPressRaycast.worldPosition.z - Camera.main.transform.position.z;
-        Vector3 ppos = new Vector3(eventData.position.x, eventData.position.y, distance);
-        Vector3 wtsp = Camera.main.ScreenToWorldPoint(ppos);
+        Vector3 screenPosition = new Vector3(eventData.position.x, eventData.position.y, distance);
+        Vector3 worldPosition = Camera.main.ScreenToWorldPoint(screenPosition);
 
         Vector3 localPosition = sliderKnobTransform.localPosition;
         // The knob follows the raw screen delta in X, clamped to the knob range, so a fast drag
@@ -127,7 +127,7 @@ public class AmbientLightSelectionUI : MonoBehaviour
         localPosition.x = Mathf.Min(localPosition.x, maxKnobPosition);
         sliderKnobTransform.localPosition = localPosition;
 
-        delta = wtsp.x;
+        touchWorldX = worldPosition.x;
 
         UpdateLight();
     }
@@ -159,8 +159,8 @@ public class AmbientLightSelectionUI : MonoBehaviour
     {
         // Uses anchoredPosition while OnTouch writes localPosition; the mapping assumes both share
         // the same X.
-        float distance = sliderKnobTransform.anchoredPosition.x;
-        float time = (distance - minKnobPosition) / (maxKnobPosition - minKnobPosition);
+        float knobX = sliderKnobTransform.anchoredPosition.x;
+        float time = (knobX - minKnobPosition) / (maxKnobPosition - minKnobPosition);
 
         // On start the light is forced to 0 regardless of the knob's position.
         if (isStart)

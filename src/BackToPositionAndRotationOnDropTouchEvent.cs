@@ -14,13 +14,13 @@ public class BackToPositionAndRotationOnDropTouchEvent : TouchEvent
 		// completes.
 		interactable.SetBusy (true);
 		interactable.transform.DOJump (startingPosition, 1,1,0.5f).SetEase(Ease.OutQuad);
-		interactable.view.transform.DORotate (startingRotation, 0.5f).OnComplete (EndRestortingPositionAndRotation);
+		interactable.view.transform.DORotate (startingRotation, 0.5f).OnComplete (EndRestoringPositionAndRotation);
 		interactable.interactableRigidbody.useGravity = false;
 		interactable.interactableRigidbody.velocity = Vector3.zero;
 		return false;
 	}
 
-	void EndRestortingPositionAndRotation()
+	void EndRestoringPositionAndRotation()
 	{
 		interactable.SetBusy (false);
 	}

@@ -21,11 +21,11 @@ public class FeedbackActionRadio : MonoBehaviour, IFeedbackAction
 		// stops the particles.
 		DOVirtual.DelayedCall (9f, () => 
 			{
-				EndAudioClip();
+				StopMusicalNotes();
 			}, true);
 	}
 
-	void EndAudioClip()
+	void StopMusicalNotes()
 	{
 		musicalNotesParticles.Stop ();
 	}

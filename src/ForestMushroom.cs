@@ -10,7 +10,7 @@ public class ForestMushroom : MonoBehaviour, IDisposableEvent
     public GameObject cookedMushroomView;
     public ParticleSystem steamParticles;
 
-    private AudioSource mushroomCookingsource;
+    private AudioSource mushroomCookingSource;
 
     private bool isCooked = false;
     private bool isCooking = false;
@@ -18,7 +18,7 @@ public class ForestMushroom : MonoBehaviour, IDisposableEvent
     /// Counts frames, not seconds, so cooking time depends on frame rate; resets and stops set it
     /// to 100.
     /// </summary>
-    private int timeToCook = 50;
+    private int framesToCook = 50;
 
     /// <summary>
     /// Resets the mushroom when it's disposed.
@@ -39,22 +39,22 @@ public class ForestMushroom : MonoBehaviour, IDisposableEvent
 
         isCooking = true;
         steamParticles.Play();
-        mushroomCookingsource = GameManager.instance.soundKit.PlayClip(SceneSound.instance.mushroomCooking);
-        mushroomCookingsource.loop = true;
+        mushroomCookingSource = GameManager.instance.soundKit.PlayClip(SceneSound.instance.mushroomCooking);
+        mushroomCookingSource.loop = true;
     }
     public void StopCooking()
     {
         isCooking = false;
         // Leaving the fire resets progress, so cooking must happen in one uninterrupted stay.
-        timeToCook = 100;
+        framesToCook = 100;
         steamParticles.Stop();
 
-        if(mushroomCookingsource != null)
+        if(mushroomCookingSource != null)
         {
-            mushroomCookingsource.Stop();
-            mushroomCookingsource.loop = false;
+            mushroomCookingSource.Stop();
+            mushroomCookingSource.loop = false;
             // The kit may play the next clip on this source, so it is no longer the mushroom's to stop.
-            mushroomCookingsource = null;
+            mushroomCookingSource = null;
         }
     }
 
@@ -78,7 +78,7 @@ public class ForestMushroom : MonoBehaviour, IDisposableEvent
         steamParticles.Stop();
 
         isCooked = false;
-        timeToCook = 100;
+        framesToCook = 100;
     }
 
     public void CookMushroom()
@@ -92,12 +92,12 @@ public class ForestMushroom : MonoBehaviour, IDisposableEvent
         cookedMushroomView.transform.DOScale(Vector3.one, 0.5f).SetEase(Ease.OutElastic);
 
         steamParticles.Stop();
-        if (mushroomCookingsource != null)
+        if (mushroomCookingSource != null)
         {
-            mushroomCookingsource.Stop();
-            mushroomCookingsource.loop = false;
+            mushroomCookingSource.Stop();
+            mushroomCookingSource.loop = false;
             // The kit may play the next clip on this source, so it is no longer the mushroom's to stop.
-            mushroomCookingsource = null;
+            mushroomCookingSource = null;
         }
         GameManager.instance.soundKit.PlayClip(SceneSound.instance.mushroomCooked);
     }
@@ -108,8 +108,8 @@ public class ForestMushroom : MonoBehaviour, IDisposableEvent
     {
         if(isCooking && !isCooked)
         {
-            timeToCook--;
-            if(timeToCook <= 0)
+            framesToCook--;
+            if(framesToCook <= 0)
             {
                 CookMushroom();
             }

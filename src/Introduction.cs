@@ -127,7 +127,7 @@ public class Introduction : MonoBehaviour {
             0, 6).OnUpdate(UpdateIntroLight).SetEase(Ease.InOutQuint);
 
 		DOVirtual.DelayedCall(1, taxiController.CallTaxi);
-		DOVirtual.DelayedCall(4, BellboyTahnkYou);
+		DOVirtual.DelayedCall(4, BellboyThankYou);
     }
 
     private void UpdateIntroLight() {
@@ -138,7 +138,7 @@ public class Introduction : MonoBehaviour {
 		GameManager.instance.soundKit.PlayClip(closeDoorClip);
 	}
 
-    private void BellboyTahnkYou() {
+    private void BellboyThankYou() {
         bellboy.view.GetComponent<Animator>().SetTrigger("ThankYou");
     }
 
@@ -170,9 +170,9 @@ public class Introduction : MonoBehaviour {
 	/// </summary>
 	private void Start ()
     {
-        float cameraZaxis = 47 + (2 - Camera.main.aspect) * 12;
+        float cameraYAngle = 47 + (2 - Camera.main.aspect) * 12;
         cameraTransform.position = new Vector3(-31.6f, 1.3f, -16);
-        cameraTransform.rotation = Quaternion.Euler(new Vector3(-7, cameraZaxis, 0));
+        cameraTransform.rotation = Quaternion.Euler(new Vector3(-7, cameraYAngle, 0));
 
         dockSlider.HideDockForIntroduction();
 

@@ -268,13 +268,13 @@ public class LocationController : MonoBehaviour, ILocationTransition
         // nothing.
         if (locationRandomSoundsSource != null)
         {
-            int rdClip = Random.Range(0, locationRandomClips.Length);
-            locationRandomSoundsSource = GameManager.instance.soundKit.PlayClip(locationRandomClips[rdClip], locationRandomSoundsSource);
+            int clipIndex = Random.Range(0, locationRandomClips.Length);
+            locationRandomSoundsSource = GameManager.instance.soundKit.PlayClip(locationRandomClips[clipIndex], locationRandomSoundsSource);
             // Wait is random between half and twice the average. An average of 10 gives 5 to 20
             // seconds.
-            float delayModifier = Random.Range(averageDelayBetweenRandomClips * 0.5f, averageDelayBetweenRandomClips * 2f);
+            float delay = Random.Range(averageDelayBetweenRandomClips * 0.5f, averageDelayBetweenRandomClips * 2f);
             // Reschedules itself, so the loop runs until StopRandomAmbianceSounds kills the tween.
-            delayedRandomSound = DOVirtual.DelayedCall(delayModifier, PlayRandomAmbianceSounds);
+            delayedRandomSound = DOVirtual.DelayedCall(delay, PlayRandomAmbianceSounds);
         }
     }
 

@@ -82,11 +82,11 @@ public class LocationSelectorUIController : MonoBehaviour
 		/// <summary>
 		/// Switch between the five locations with a transition
 		/// </summary>
-		/// <param name="locationNum">Location number.</param>
-		public void OnTapOnLocationButton(int locationNum)
+		/// <param name="locationIndex">Location index, 0 to 4.</param>
+		public void OnTapOnLocationButton(int locationIndex)
 		{
 			// Tapping the location already shown does nothing, so no sound or transition replays.
-			if (actualLocation == locationNum)
+			if (actualLocation == locationIndex)
 				return;
 
 			if (allowTap == false)
@@ -99,7 +99,7 @@ public class LocationSelectorUIController : MonoBehaviour
 			GameManager.instance.soundKit.PlayClip(SceneSound.instance.ChangeRoom);
 
 			Collapse();
-			SetLocation (locationNum);
+			SetLocation (locationIndex);
 		}
 
 		/// <summary>
@@ -154,13 +154,13 @@ public class LocationSelectorUIController : MonoBehaviour
 			{
 				// Maps scene location ids 51 to 54 onto indices 1 to 4; any other id leaves
 				// actualLocation unchanged.
-				if (SceneLocationController.instance.actualLocation.locationId == 51)
+				if (SceneLocationController.instance.actualLocation.locationId == (int)LocationType.ROOM_WHEELS)
 					actualLocation = 1;
-				else if (SceneLocationController.instance.actualLocation.locationId == 52)
+				else if (SceneLocationController.instance.actualLocation.locationId == (int)LocationType.ROOM_DANCE)
 					actualLocation = 2;
-				else if (SceneLocationController.instance.actualLocation.locationId == 53)
+				else if (SceneLocationController.instance.actualLocation.locationId == (int)LocationType.ROOM_MARKET)
 					actualLocation = 3;
-				else if (SceneLocationController.instance.actualLocation.locationId == 54)
+				else if (SceneLocationController.instance.actualLocation.locationId == (int)LocationType.ROOM_GARDEN)
 					actualLocation = 4;
 			}
 
@@ -183,18 +183,18 @@ public class LocationSelectorUIController : MonoBehaviour
 	/// <summary>
 	/// Chosse the location and jump to the position.
 	/// </summary>
-	/// <param name="numLocation">Location ID</param>
-	void SetLocation(int numLocation)
+	/// <param name="locationIndex">Location index, 0 to 4.</param>
+	void SetLocation(int locationIndex)
 	{
 		// Stored before the arrow moves, since SetArrowPosition reads actualLocation to pick the
 		// slot.
-		actualLocation = numLocation;
+		actualLocation = locationIndex;
 			
 		SetArrowPosition (false);
 
 		// Indices outside 0 to 4 fall to default and change nothing, though actualLocation and the
 		// arrow are already updated.
-		switch (numLocation)
+		switch (locationIndex)
 		{
 			case 0:
 				locationChangeButton.newLocation = hotelLocation;

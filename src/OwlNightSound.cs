@@ -13,7 +13,7 @@ public class OwlNightSound : MonoBehaviour
 	public AudioClip[] owlSounds;
 	public float averageDelay;
 
-	private int numSound;
+	private int soundIndex;
 	private Tween delayedPlaySound;
 
 	private void CheckLightState()
@@ -37,8 +37,8 @@ public class OwlNightSound : MonoBehaviour
 			delayedPlaySound.Kill();
 
 		// For example, an averageDelay of 10 gives a wait between 5 and 15 seconds.
-		float n = UnityEngine.Random.Range(averageDelay * 0.5f, averageDelay * 1.5f);
-		delayedPlaySound = DOVirtual.DelayedCall(n, PlayRandomSound);
+		float delay = UnityEngine.Random.Range(averageDelay * 0.5f, averageDelay * 1.5f);
+		delayedPlaySound = DOVirtual.DelayedCall(delay, PlayNextSound);
 	}
 
 	private void TurnOffSounds()
@@ -47,17 +47,17 @@ public class OwlNightSound : MonoBehaviour
 			delayedPlaySound.Kill();
 	}
 
-	private void PlayRandomSound()
+	private void PlayNextSound()
 	{
-		GameManager.instance.soundKit.PlayClip(owlSounds[numSound]);
-		numSound++;
+		GameManager.instance.soundKit.PlayClip(owlSounds[soundIndex]);
+		soundIndex++;
 
 		// The index wraps, so the clips loop in order; an empty array would throw on play.
-		if (numSound >= owlSounds.Length)
-			numSound = 0;
+		if (soundIndex >= owlSounds.Length)
+			soundIndex = 0;
 
-		float n = UnityEngine.Random.Range(averageDelay * 0.5f, averageDelay * 1.5f);
-		delayedPlaySound = DOVirtual.DelayedCall(n, PlayRandomSound);
+		float delay = UnityEngine.Random.Range(averageDelay * 0.5f, averageDelay * 1.5f);
+		delayedPlaySound = DOVirtual.DelayedCall(delay, PlayNextSound);
 	}
 
 	private void OnEnable()
@@ -65,7 +65,7 @@ public class OwlNightSound : MonoBehaviour
 		MessageKit.AddObserver(AmbientLight.AmbientLightTurnOnMessage, TurnOnSounds);
 		MessageKit.AddObserver(AmbientLight.AmbientLightTurnOffMessage, TurnOffSounds);
 
-		numSound = 0;
+		soundIndex = 0;
 
 		// The light may already be on before this object subscribes, so its state is read
 		// directly.

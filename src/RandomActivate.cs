@@ -8,8 +8,8 @@ public class RandomActivate : MonoBehaviour
 {
     public GameObject[] Windows;
 
-    private int randNumber;
-    private int randNumber2;
+    private int turnOnIndex;
+    private int turnOffIndex;
 
     private void Start()
     {
@@ -21,13 +21,13 @@ public class RandomActivate : MonoBehaviour
 
     private void TurnOn()
     {
-        randNumber = Random.Range(0, Windows.Length);
-        Windows[randNumber].SetActive(true);
+        turnOnIndex = Random.Range(0, Windows.Length);
+        Windows[turnOnIndex].SetActive(true);
     }
 
     private void TurnOff()
     {
-        randNumber2 = Random.Range(0, Windows.Length);
-        Windows[randNumber2].SetActive(false);
+        turnOffIndex = Random.Range(0, Windows.Length);
+        Windows[turnOffIndex].SetActive(false);
     }
 }

@@ -43,9 +43,9 @@ public class SlidingDoorController : MonoBehaviour
 
 	void SetCollidersState(GameObject[] targetStorages, bool isColliderActive)
 	{		
-		foreach(GameObject i in targetStorages)
+		foreach(GameObject storage in targetStorages)
 		{
-			foreach(Collider collider in i.GetComponentsInChildren<Collider>())
+			foreach(Collider collider in storage.GetComponentsInChildren<Collider>())
 			{
 				collider.enabled = isColliderActive;
 			}

@@ -20,9 +20,9 @@ public class TapReaction : MonoBehaviour, IPointerClickHandler
 			return;
 
 		isPlayingFeedback = true;
-		foreach (IFeedbackAction iFeedBackAction in feedbackActions) 
+		foreach (IFeedbackAction feedbackAction in feedbackActions) 
 		{
-			iFeedBackAction.PlayFeedbackAction (eventData);
+			feedbackAction.PlayFeedbackAction (eventData);
 		}
 
 		// Unscaled delay, so the cooldown ends even when Time.timeScale is zero.
