@@ -193,7 +193,7 @@ public class CharacterCaptor : ReceiverReaction
         }
     }
 
-    new private void Awake()
+    private void Awake()
     {
         captureCharacterEvents = GetComponents<ICharacterCaptorEvents>();
         characterCaptorTouchDetector = GetComponentInChildren<CharacterCaptorTouchDetector>();

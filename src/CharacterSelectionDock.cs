@@ -27,7 +27,7 @@ public class CharacterSelectionDock : MonoBehaviour
 		public GameObject leftCharacterArrow;
 		public GameObject rightCharacterArrow;
 
-	private Vector3 startingTouchPosition = Vector3.zero;
+	private Vector3 startingGroupPosition = Vector3.zero;
 	private Vector3 deltaTouchPosition = Vector3.zero;
 
 	private CharacterSelectionButton actualButton;
@@ -92,7 +92,7 @@ public class CharacterSelectionDock : MonoBehaviour
 
 		actualCharacter = button.originalCharacter;
 		actualButton = button;
-		startingTouchPosition = charactersGroup.localPosition;		
+		startingGroupPosition = charactersGroup.localPosition;		
 		canPullCharacter = true;
 	}
 
@@ -103,7 +103,7 @@ public class CharacterSelectionDock : MonoBehaviour
 
 		// Converts the pixel delta to local units relative to screen height, so drag speed does
 		// not depend on resolution.
-		deltaTouchPosition = (Vector3)eventData.delta * (3.15f / Screen.height);
+		deltaTouchPosition = eventData.delta * (3.15f / Screen.height);
 
 
 		if (activeButtons.Count > 5) 
@@ -132,7 +132,7 @@ public class CharacterSelectionDock : MonoBehaviour
 			
 			Vector3 newOriginalCharacterDragPos = actualButton.view.transform.localPosition;
 			// Downward pulls below the rest height are damped to 10%.
-			if (newOriginalCharacterDragPos.y < actualButton.posY && deltaTouchPosition.y < 0 || startingTouchPosition.y - deltaTouchPosition.y < -100) 
+			if (newOriginalCharacterDragPos.y < actualButton.posY && deltaTouchPosition.y < 0 || startingGroupPosition.y - deltaTouchPosition.y < -100) 
 			{
 				newOriginalCharacterDragPos.y += deltaTouchPosition.y * 0.1f;
 			} 
@@ -149,7 +149,7 @@ public class CharacterSelectionDock : MonoBehaviour
 			{
 				PullCharacterFromDock (eventData);
 			} 
-			else if (Mathf.Abs(startingTouchPosition.x - charactersGroup.localPosition.x) > 0.5f) 
+			else if (Mathf.Abs(startingGroupPosition.x - charactersGroup.localPosition.x) > 0.5f) 
 			{
 				CancelCharacterPull ();
 			}
@@ -188,7 +188,7 @@ public class CharacterSelectionDock : MonoBehaviour
 
 		// The character's x in dock space decides where its button is reinserted among the visible
 		// buttons.
-		float worldX = transform.InverseTransformPoint (character.transform.position).x;
+		float characterDockX = transform.InverseTransformPoint (character.transform.position).x;
 
 		for (int i = 0; i < characterSelectionButtons.Count; i++) 
 		{
@@ -216,9 +216,9 @@ public class CharacterSelectionDock : MonoBehaviour
 
 					foreach (CharacterSelectionButton button in activeButtons) 
 					{
-						float buttonWorldX = transform.InverseTransformPoint (button.transform.position).x;
+						float buttonDockX = transform.InverseTransformPoint (button.transform.position).x;
 
-						if (button.isVisibleOnScreen && buttonWorldX > worldX && button.positionInDock < positionMark) 
+						if (button.isVisibleOnScreen && buttonDockX > characterDockX && button.positionInDock < positionMark) 
 						{
 							positionMark = button.positionInDock;
 						}
@@ -234,9 +234,9 @@ public class CharacterSelectionDock : MonoBehaviour
 
 					foreach (CharacterSelectionButton button in activeButtons) 
 					{
-						float buttonWorldX = transform.InverseTransformPoint (button.transform.position).x;
+						float buttonDockX = transform.InverseTransformPoint (button.transform.position).x;
 
-						if (button.isVisibleOnScreen && buttonWorldX < worldX && button.positionInDock >= positionMark) 
+						if (button.isVisibleOnScreen && buttonDockX < characterDockX && button.positionInDock >= positionMark) 
 						{
 							positionMark = button.positionInDock;
 						}
@@ -377,8 +377,7 @@ public class CharacterSelectionDock : MonoBehaviour
 		float distanceToCamera = Vector3.Distance (actualCharacter.transform.position + Camera.main.transform.forward * 3.5f, Camera.main.transform.position);
 
 		Ray ray = Camera.main.ScreenPointToRay (eventData.position);
-		Vector3 newPos = ray.GetPoint (distanceToCamera);
-		actualCharacter.transform.position = newPos;
+		actualCharacter.transform.position = ray.GetPoint (distanceToCamera);
 		actualCharacter.stateController.SetState (CharacterState.Idle);
 		actualCharacter.GetComponent<Interactable> ().betweenInteractablesCollider.enabled = false;
 
@@ -400,8 +399,7 @@ public class CharacterSelectionDock : MonoBehaviour
 	private void SetActiveButtons(bool useTransition = true)
 	{
 		UpdateActiveButtons ();
-		bool useTransitionPopUp = useTransition;
-		ReorderButtons (0, useTransitionPopUp);
+		ReorderButtons (0, useTransition);
 	}
 
 	private void UpdateActiveButtons()
@@ -434,11 +432,11 @@ public class CharacterSelectionDock : MonoBehaviour
 			// fought by a second tween.
 			if (button.isAnimating || !useTransition )
 			{
-				button.transform.localPosition = new Vector3 (firstCharXPos + button.positionInDock * 0.7f, 0f, 0f);
+				button.transform.localPosition = new Vector3 (firstCharXPos + button.positionInDock * spaceBetweenCharacters, 0f, 0f);
 			}
 			else 
 			{
-				button.transform.DOLocalMoveX (firstCharXPos + button.positionInDock * 0.7f, 0.5f).SetEase (Ease.OutExpo);
+				button.transform.DOLocalMoveX (firstCharXPos + button.positionInDock * spaceBetweenCharacters, 0.5f).SetEase (Ease.OutExpo);
 			}
 		}
 		SetCharactersGroupInPosition (delta, useTransition);

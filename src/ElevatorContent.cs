@@ -23,7 +23,6 @@ public class ElevatorContent : MonoBehaviour
         for (int i = 0; i < characters.Count; i++)
         {
             var character = characters[i];
-            var captor = character.characterCaptor;
             character.characterLocation.OnCharacterLeft(character);
             location.OnCharacterJoined(character, isCaptured: true);
             character.characterLocation = location;

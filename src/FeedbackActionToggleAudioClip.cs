@@ -89,7 +89,7 @@ public class FeedbackActionToggleAudioClip : MonoBehaviour, IFeedbackAction
 	void Start()
 	{
 		// Used to check if game is in Loading state
-		GameManager.instance.gameStateChanged += new System.Action (OnGameStateChanged);
+		GameManager.instance.gameStateChanged += OnGameStateChanged;
 
 		// Set in Start, after the first OnEnable, so that first looping play still uses the
 		// default false.

@@ -17,8 +17,7 @@ public class FishesAI : MonoBehaviour
         {
             // Fish start on the local XZ plane inside a square of half-width radiusRange, with Y
             // always 0.
-            Vector3 pos = new Vector3(Random.Range(-radiusRange, radiusRange), 0, Random.Range(-radiusRange, radiusRange));
-            f.transform.localPosition = pos;
+            f.transform.localPosition = new Vector3(Random.Range(-radiusRange, radiusRange), 0, Random.Range(-radiusRange, radiusRange));
             f.speed = Random.Range(0.5f, 1f);
         }
     }
@@ -42,17 +41,16 @@ public class FishesAI : MonoBehaviour
                     vCenter += f.transform.localPosition;
                     groupSize++;
 
-                    // Only fish closer than 1 unit add a push-away vector, proportional to how
-                    // close they are.
+                    // Only fish closer than 1 unit add a push-away vector: the offset from that
+                    // neighbour to this fish.
                     if (distance < 1f)
                     {
-                        vAvoid += (fish.transform.localPosition - f.transform.localPosition)* 1f;
+                        vAvoid += fish.transform.localPosition - f.transform.localPosition;
                     }
 
-                    Fish anotherFish = f;
                     // The base 0.1 plus neighbour speeds, divided by group size, becomes this
                     // fish's new speed.
-                    speed += anotherFish.speed;
+                    speed += f.speed;
                 }
             }
         }
@@ -114,9 +112,8 @@ public class FishesAI : MonoBehaviour
                 }
             }
 
-            float speed = Time.deltaTime * fish.speed;
             // Fish always swim along their own forward axis; steering only changes rotation.
-            fish.transform.Translate(0f, 0f, speed);
+            fish.transform.Translate(0f, 0f, Time.deltaTime * fish.speed);
         }
     }
 

@@ -23,8 +23,8 @@ public class ForestTreeFruit : TouchEvent, IDisposableEvent, ILocationSpawnable
 		{
 			// Turning the leaves off and on again restarts them, so they replay on each first
 			// touch.
-			leaves.gameObject.SetActive(false);
-			leaves.gameObject.SetActive(true);
+			leaves.SetActive(false);
+			leaves.SetActive(true);
 			isOnTree = false;
 
 			GameManager.instance.soundKit.PlayClip(SceneSound.instance.treeLeaves);
@@ -67,7 +67,7 @@ public class ForestTreeFruit : TouchEvent, IDisposableEvent, ILocationSpawnable
 	private void Start()
 	{
 		isOnTree = true;
-		leaves.gameObject.SetActive(false);
+		leaves.SetActive(false);
 		interactable = GetComponent<Interactable>();
 		startingPosition = transform.localPosition;
 	}

@@ -88,16 +88,16 @@ public class GameTitleController : MonoBehaviour
     {
         // Slightly oscillate the 'stories' element.
         float storiesRotationZ = 2 * Mathf.Sin(3 * Time.time);
-        storiesTransform.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, storiesRotationZ));
+        storiesTransform.localRotation = Quaternion.Euler(new Vector3(0, 0, storiesRotationZ));
 
         // Move the vacation element for a floating result
         float vacationLocalYPos = 320 + 6f * Mathf.Cos(1.5f * Time.time);
-        vacationTransform.transform.localPosition = new Vector3(0, vacationLocalYPos, 0);
+        vacationTransform.localPosition = new Vector3(0, vacationLocalYPos, 0);
 
         // Play button - pulse effect
         float pulseX = 1 + 0.02f  * Mathf.Cos(8 * (Time.time));
         float pulseY = 1 - 0.02f  * Mathf.Cos(8 * (Time.time));
-        buttonPlayTransform.transform.localScale = new Vector3(pulseX, pulseY, 1);
+        buttonPlayTransform.localScale = new Vector3(pulseX, pulseY, 1);
 
         // Spotlights - rotate in oppose directions
         float spotLightZ = 35 * Mathf.Sin((Time.time));

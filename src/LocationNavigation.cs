@@ -37,8 +37,7 @@ public class LocationNavigation : MonoBehaviour, IBeginDragHandler, IDragHandler
         else if (isInteractableOnEdge && locationController.allowScroll)
         {
             // Moves 0.1 units per report, so scroll speed follows how often the edge is reported.
-            var movementDelta = dir * 0.1f;
-            MoveCamera(movementDelta);
+            MoveCamera(dir * 0.1f);
         }
         else if (isInteractableOnEdge && locationController.allowRotation)
         {
@@ -62,8 +61,7 @@ public class LocationNavigation : MonoBehaviour, IBeginDragHandler, IDragHandler
         if (locationController.allowScroll)
         {
             // Dragging right moves the camera left; 100 pixels of drag moves 1 unit.
-            var movementDelta = (-eventData.delta.x * 0.01f);
-            MoveCamera(movementDelta);
+            MoveCamera(-eventData.delta.x * 0.01f);
         }
         else if (locationController.allowRotation)
         {

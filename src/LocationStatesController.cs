@@ -179,7 +179,7 @@ public class LocationStatesController : MonoBehaviour {
 	void Start () {
 		
 		// Pins the anchor to the top-right viewport corner 5.5 units in front of the main camera.
-		topRightAnchor.transform.position = Camera.main.ViewportToWorldPoint( new Vector3(1f, 1f, 5.5f) );
+		topRightAnchor.position = Camera.main.ViewportToWorldPoint( new Vector3(1f, 1f, 5.5f) );
 		// Starts collapsed, at the same offset Collapse moves to.
 		selectorGroup.localPosition = new Vector3(0.645f, 0f, 0f);
 		isCollapsed = true;

@@ -109,8 +109,7 @@ public class SceneLocationController : ZenraNia.Singleton<SceneLocationControlle
 
 			if (locationChangeButton.overrideHorizontalCameraPosition) 
 			{
-				float newPos = locationChangeButton.overridenHorizontalCameraPosition;
-				newCameraPosition.x = newPos;
+				newCameraPosition.x = locationChangeButton.overridenHorizontalCameraPosition;
 
 			}
 
@@ -148,12 +147,12 @@ public class SceneLocationController : ZenraNia.Singleton<SceneLocationControlle
 				// The bus group slides from +1600 to -1600, and the curtain starts at 3000. For
 				// room id 1 the signs flip and the bus is mirrored so it drives the other way.
 				float curtainBusPosX = 1600;
-				float curtainBusPosX2 = 3000;
+				float curtainPosX = 3000;
 
 				if (locationChangeButton.newLocation.locationId == 1)
 				{
 					curtainBusPosX = -1600;
-					curtainBusPosX2 = -3000;
+					curtainPosX = -3000;
 
 					curtainBusGroup.localScale = new Vector3 (-1, 1, 1);
 				}
@@ -166,7 +165,7 @@ public class SceneLocationController : ZenraNia.Singleton<SceneLocationControlle
 
 				curtainBusGroup.DOAnchorPosX (-curtainBusPosX, 1.8f).SetDelay (0f).SetEase (Ease.Linear);
 
-				locationCurtain.localPosition = new Vector3 (curtainBusPosX2, locationCurtain.localPosition.y, locationCurtain.localPosition.z);
+				locationCurtain.localPosition = new Vector3 (curtainPosX, locationCurtain.localPosition.y, locationCurtain.localPosition.z);
 				// The camera is moved only after the curtain covers the screen, in
 				// OnCurtainTransitionEnded.
 				locationCurtain.DOLocalMoveX (0, 0.4f).OnComplete (OnCurtainTransitionEnded).SetEase (Ease.Linear);
@@ -255,15 +254,15 @@ public class SceneLocationController : ZenraNia.Singleton<SceneLocationControlle
 		/// </summary>
 		public void SetLocationLight(float transitionDuration = 0.5f)
 		{
-			float tempRenderSettings = maxLightIntensity;
+			float targetLightIntensity = maxLightIntensity;
 			if (!actualLocation.isCurtainOpen)
 			{
-				tempRenderSettings = minLightIntensity;
+				targetLightIntensity = minLightIntensity;
 			}
 
 			actualLightIntensity = RenderSettings.ambientIntensity;
 
-			DOTween.To (()=> actualLightIntensity, x => actualLightIntensity = x, tempRenderSettings, transitionDuration).OnUpdate (()=>UpdateLightStep());
+			DOTween.To (()=> actualLightIntensity, x => actualLightIntensity = x, targetLightIntensity, transitionDuration).OnUpdate (()=>UpdateLightStep());
 		}
 
 	#endregion
@@ -445,15 +444,15 @@ public class SceneLocationController : ZenraNia.Singleton<SceneLocationControlle
 			cameraTransform.DOLocalMoveZ (newCameraPosition.z, 1f).SetDelay (1f).SetEase (Ease.InOutCubic).OnComplete (OnLocationChangeTransitionEnded);
 
 
-			float curtainBusPosX2 = -3000;
+			float curtainPosX = -3000;
 
 			if (actualLocation.locationId == 1) 
 			{
-				curtainBusPosX2 = 3000;
+				curtainPosX = 3000;
 			}
 
 			// Exits on the side opposite its entry: -3000, or +3000 for room id 1.
-			locationCurtain.DOLocalMoveX (curtainBusPosX2, 0.4f).SetEase (Ease.Linear).SetDelay (1f);
+			locationCurtain.DOLocalMoveX (curtainPosX, 0.4f).SetEase (Ease.Linear).SetDelay (1f);
 
 		}
 
@@ -478,12 +477,12 @@ public class SceneLocationController : ZenraNia.Singleton<SceneLocationControlle
 			float timeSpent = Time.time - lastPlayingTimestamp;
 			lastPlayingTimestamp = Time.time;
 
-			Dictionary<string, object> params_ = new Dictionary<string, object>()
+			Dictionary<string, object> eventParams = new Dictionary<string, object>()
 			{
 				{ "Location", locationName },
 				{ "TimeSpent" , timeSpent }
 			};
-			GameManager.instance.analyticsKit.Post ("TimeSpentInRoom", params_);
+			GameManager.instance.analyticsKit.Post ("TimeSpentInRoom", eventParams);
 		}
 
 	#endregion

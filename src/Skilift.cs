@@ -38,7 +38,7 @@ public class Skilift : MonoBehaviour
 		for (int i = 0; i < skiChairsGroup.childCount; i++)
 		{
 			// Chairs are spaced evenly in time; with 5 chairs over 30 s each one is offset 6 s.
-			StartTravel (skiChairsGroup.GetChild (i).transform, (timeTravel/skiChairsGroup.childCount)*i, i);
+			StartTravel (skiChairsGroup.GetChild (i), (timeTravel/skiChairsGroup.childCount)*i, i);
 		}
 	}
 
@@ -47,7 +47,7 @@ public class Skilift : MonoBehaviour
 		for (int i = 0; i < skiChairsGroup.childCount; i++)
 		{
 			// Play and pause by transform id, so only the chair tweens are affected.
-			DOTween.Play (skiChairsGroup.GetChild (i).transform);
+			DOTween.Play (skiChairsGroup.GetChild (i));
 		}
 	}
 
@@ -55,14 +55,14 @@ public class Skilift : MonoBehaviour
 	{
 		for (int i = 0; i < skiChairsGroup.childCount; i++)
 		{
-			DOTween.Pause (skiChairsGroup.GetChild (i).transform);
+			DOTween.Pause (skiChairsGroup.GetChild (i));
 		}
 	}
 		
 	void StartTravel(Transform skiChair, float delay, int i)
 	{
 		skiChair.position = path[0];
-		Tween travelNode1 = skiChair.DOPath (path, timeTravel, PathType.CatmullRom, PathMode.Full3D, 1, Color.red)
+		Tween travelTween = skiChair.DOPath (path, timeTravel, PathType.CatmullRom, PathMode.Full3D, 1, Color.red)
 			.SetLookAt(0.01f, Vector3.back)
 			.SetOptions (true, AxisConstraint.None, AxisConstraint.X)
 			.SetDelay (delay)
@@ -70,6 +70,6 @@ public class Skilift : MonoBehaviour
 			.SetLoops(-1);
 		// Jumping to timeTravel − delay places every chair at once at its spot on the loop instead
 		// of waiting out its delay.
-		travelNode1.Goto (timeTravel - delay, true);
+		travelTween.Goto (timeTravel - delay, true);
 	}
 }

@@ -8,14 +8,14 @@ public class SwitchViewOnStorableEvent : MonoBehaviour, IStorableEvent
 
 	void IStorableEvent.OnReleased (ReceiverStorage storage)
 	{
-		viewOnStored.gameObject.SetActive (false);
-		viewOnReleased.gameObject.SetActive (true);
+		viewOnStored.SetActive (false);
+		viewOnReleased.SetActive (true);
 	}
 
 	void IStorableEvent.OnStored (ReceiverStorage storage)
 	{
-		viewOnStored.gameObject.SetActive (true);
-		viewOnReleased.gameObject.SetActive (false);
+		viewOnStored.SetActive (true);
+		viewOnReleased.SetActive (false);
 	}
 
 	/// <summary>
@@ -23,7 +23,7 @@ public class SwitchViewOnStorableEvent : MonoBehaviour, IStorableEvent
 	/// </summary>
 	void Awake()
 	{
-		viewOnStored.gameObject.SetActive (false);
-		viewOnReleased.gameObject.SetActive (true);
+		viewOnStored.SetActive (false);
+		viewOnReleased.SetActive (true);
 	}
 }

@@ -42,7 +42,7 @@ public class TaxiController : MonoBehaviour, IPointerClickHandler
 
             // Arrival x grows with screen width, e.g. aspect 16/9 gives about 3.9, so the taxi
             // stops in view on wide and narrow screens.
-            var newDistance = Camera.main.aspect * 2.2f;
+            var arrivalX = Camera.main.aspect * 2.2f;
 
             transform.localPosition = new Vector3(-47.5f, 0, -11.9f);
             taxiDoor.localRotation = Quaternion.identity;
@@ -52,7 +52,7 @@ public class TaxiController : MonoBehaviour, IPointerClickHandler
             storageDestinationGroup.localPosition = new Vector3(0.9f, 0.22f, 0);
             storageDestinationGroup.localRotation = Quaternion.Euler(new Vector3(-90, 90, 0));
 
-            taxiTween = transform.DOLocalMoveX(newDistance, 5f).OnComplete(OnTaxiArrived);
+            taxiTween = transform.DOLocalMoveX(arrivalX, 5f).OnComplete(OnTaxiArrived);
         }
     }
 
@@ -78,7 +78,7 @@ public class TaxiController : MonoBehaviour, IPointerClickHandler
 
         // This first tween is not kept in taxiTween, so only the drive-away tween can be killed
         // later; the 0.3 s delay waits for the door to close.
-        taxiTween = transform.DOLocalMoveX(3, 0.2f).SetDelay(0.3f);
+        transform.DOLocalMoveX(3, 0.2f).SetDelay(0.3f);
         // The drive-away tween calls CallTaxi when it ends, so the taxi loops back forever.
         taxiTween = transform.DOLocalMoveX(35, 5f).SetDelay(0.5f).OnComplete(CallTaxi).OnStart(PlayTaxiDriveAwaySound);
     }
