@@ -47,8 +47,7 @@ public static class Make
 
     public static Button Button(string name, Transform parent)
     {
-        Image image = Image(name, parent);
-        return image.gameObject.AddComponent<Button>();
+        return Image(name, parent).gameObject.AddComponent<Button>();
     }
 
     public static BoxCollider Box(GameObject gameObject, Vector3 size, Vector3 center = default(Vector3))

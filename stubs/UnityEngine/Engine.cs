@@ -214,23 +214,23 @@ namespace UnityEngine
                     if (co.stack.Count == 0) { Finish(co); return; }
                     continue;
                 }
-                object y = top.Current;
-                if (y is IEnumerator nested) { co.stack.Push(nested); continue; }
-                if (y is Coroutine other)
+                object yielded = top.Current;
+                if (yielded is IEnumerator nested) { co.stack.Push(nested); continue; }
+                if (yielded is Coroutine other)
                 {
                     if (other.done) continue;
                     co.wait = Coroutine.Wait.Coroutine;
                     co.awaited = other;
                     return;
                 }
-                if (y is WaitForSeconds ws)
+                if (yielded is WaitForSeconds ws)
                 {
                     co.wait = Coroutine.Wait.Seconds;
                     co.resumeTime = Time.timeD + ws.seconds;
                     co.resumeFrame = Time.frameCountI + 1;
                     return;
                 }
-                if (y is WaitForEndOfFrame)
+                if (yielded is WaitForEndOfFrame)
                 {
                     co.wait = Coroutine.Wait.EndOfFrame;
                     bool thisFrame = phase != Phase.None && phase != Phase.EndOfFrame;

@@ -19,8 +19,7 @@ namespace UnityEngine
         public static bool operator ==(Object a, Object b)
         {
             if (ReferenceEquals(a, b)) return true;
-            bool aa = Alive(a), ba = Alive(b);
-            if (!aa && !ba) return true;
+            if (!Alive(a) && !Alive(b)) return true;
             return false;
         }
 

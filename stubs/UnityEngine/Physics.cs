@@ -47,17 +47,17 @@ namespace UnityEngine
             var d = tr.InverseTransformPoint(ray.origin + ray.direction) - o;
             var c = box.center;
             var h = new Vector3(Math.Abs(box.size.x), Math.Abs(box.size.y), Math.Abs(box.size.z)) * 0.5f;
-            float[] lo = { o.x, o.y, o.z }, dir = { d.x, d.y, d.z };
+            float[] origin = { o.x, o.y, o.z }, dir = { d.x, d.y, d.z };
             float[] min = { c.x - h.x, c.y - h.y, c.z - h.z }, max = { c.x + h.x, c.y + h.y, c.z + h.z };
             float tmin = float.NegativeInfinity, tmax = float.PositiveInfinity;
             for (int i = 0; i < 3; i++)
             {
                 if (Math.Abs(dir[i]) < 1e-12f)
                 {
-                    if (lo[i] < min[i] || lo[i] > max[i]) return false;
+                    if (origin[i] < min[i] || origin[i] > max[i]) return false;
                     continue;
                 }
-                float t1 = (min[i] - lo[i]) / dir[i], t2 = (max[i] - lo[i]) / dir[i];
+                float t1 = (min[i] - origin[i]) / dir[i], t2 = (max[i] - origin[i]) / dir[i];
                 if (t1 > t2) { float s = t1; t1 = t2; t2 = s; }
                 tmin = Math.Max(tmin, t1);
                 tmax = Math.Min(tmax, t2);
