@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// J21: animals answering taps, the hive's fall, fish and butterflies moving alone, the canoe drag.
+/// Animals answering taps, the hive's fall, fish and butterflies moving alone, the canoe drag.
 /// </summary>
 public class AnimalsTests : SceneryTest
 {

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// J7 to J9: feeding, drinking and changing looks at a character's face and head; the state and dispose rules.
+/// Feeding, drinking and changing looks at a character's face and head; the state and dispose rules.
 /// </summary>
 public class CharacterCareTests : GameTest
 {

@@ -4,7 +4,7 @@ using UnityEngine.Purchasing;
 using Xunit;
 
 /// <summary>
-/// J14: the character dock, opened by its button, characters pulled out and dropped back, scrolling.
+/// The character dock, opened by its button, characters pulled out and dropped back, scrolling.
 /// </summary>
 public class DockTests : GameTest
 {

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// J1 to J3: launch to the title, Play and the intro, home and play again.
+/// Launch to the title, Play and the intro, home and play again.
 /// </summary>
 public class GameFlowTests : GameTest
 {

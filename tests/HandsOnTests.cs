@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// J4 to J6: drag and drop an item, seat a character, wear and hold; then the drop, receiver and captor rules.
+/// Drag and drop an item, seat a character, wear and hold; then the drop, receiver and captor rules.
 /// </summary>
 public class HandsOnTests : GameTest
 {

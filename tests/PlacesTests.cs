@@ -8,7 +8,7 @@ using UnityEngine.EventSystems;
 using Xunit;
 
 /// <summary>
-/// J15 to J19: changing places, the place selector, scrolling, place states, day and night.
+/// Changing places, the place selector, scrolling, place states, day and night.
 /// </summary>
 public class PlacesTests : GameTest
 {

@@ -35,7 +35,7 @@ public abstract class SceneryTest : GameTest
 }
 
 /// <summary>
-/// J11 to J13 and J20: disposal, pool and respawn; bear, fire and mushroom; ice, hammer, chimney and
+/// Disposal, pool and respawn; bear, fire and mushroom; ice, hammer, chimney and
 /// vending machine; tap props.
 /// </summary>
 public class PropsTests : SceneryTest
@@ -251,8 +251,7 @@ public class PropsTests : SceneryTest
         ForestFire fire = Fire(new Vector3(1.5f, 1, -9));
         Interactable cube = Item("IceCube", new Vector3(0, 0.5f, -10), InteractableType.SnowIceCube);
         SnowIceCube ice = Ice(cube.gameObject, cube.view.transform);
-        SnowWoodPoolView view;
-        InteractablesPool pool = WoodPile(out view);
+        InteractablesPool pool = WoodPile(out _);
         Interactable wood = Disposable("Wood", new Vector3(0, 1.5f, -10), InteractableType.SnowWood);
         wood.gameObject.AddComponent<AddToPoolOnDisposeEvent>().pool = pool;
         TurnOn(chimney, fire, cube, pool, wood);

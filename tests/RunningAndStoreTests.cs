@@ -5,7 +5,7 @@ using Xunit;
 using ZenraNia;
 
 /// <summary>
-/// J22 to J26: the taxi, what runs by itself, lock and buy, parental control, elevator riders.
+/// The taxi, what runs by itself, lock and buy, parental control, elevator riders.
 /// </summary>
 public class RunningAndStoreTests : GameTest
 {

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// J10: storages, luggage and sliding doors; the storage slot and release rules.
+/// Storages, luggage and sliding doors; the storage slot and release rules.
 /// </summary>
 public class StorageTests : GameTest
 {
