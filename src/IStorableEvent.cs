@@ -1,5 +1,5 @@
 /// <summary>
-/// IStorableChange interface.
+/// IStorableEvent interface.
 /// </summary>
 public interface IStorableEvent {
 	/// <summary>

@@ -1,5 +1,5 @@
 /// <summary>
-/// IStorageChange interface.
+/// IStorageEvent interface.
 /// </summary>
 public interface IStorageEvent {
 	/// <summary>
