@@ -2,7 +2,6 @@ using DG.Tweening;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using ZenraNia;
 
 /// <summary>
 /// Back arrow that bobs vertically and fades in when enabled; a tap forwards to GameUIManager and

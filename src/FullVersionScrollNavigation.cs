@@ -1,4 +1,3 @@
-using ZenraNia;
 using UnityEngine;
 using UnityEngine.EventSystems;
 

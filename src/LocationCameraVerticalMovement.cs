@@ -1,5 +1,4 @@
 using UnityEngine;
-using ZenraNia;
 
 /// <summary>
 /// Keeps the camera height tied to its horizontal position, at entry and on every camera move.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
-using ZenraNia;
 using DG.Tweening;
 
 /// <summary>

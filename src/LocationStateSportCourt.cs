@@ -1,5 +1,4 @@
 using UnityEngine;
-using ZenraNia;
 using DG.Tweening;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using System.Collections;
-using ZenraNia;
 using UnityEngine;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using ZenraNia;
 using UnityEngine;
 
 /// <summary>
